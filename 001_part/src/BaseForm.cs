@@ -1,0 +1,35 @@
+using System.Windows.Forms;
+using Clue;
+
+//Это класс обертка для моего формы Form.
+
+public class BaseForm : Form {
+    /// <summary>
+    /// Reads TopMost from the global options. Any exception while reading leaves the form
+    /// non-topmost, so a form can be built before the options are ready.
+    /// </summary>
+    public BaseForm() {
+        bool n = false;
+        try {
+            n = GB.TheProgramOption.TopMost;
+        } catch {
+            n = false;
+        }
+        if (n) {
+            TopMost = true;
+        }
+    }
+    /// <summary>
+    /// Escape closes every derived form. The key is still passed to the base handler afterwards.
+    /// </summary>
+    protected override bool ProcessDialogKey(Keys keys) {
+        if (keys == Keys.Escape) {
+            try {
+                Close();
+            } catch {
+                Application.DoEvents();
+            }
+        }
+        return base.ProcessDialogKey(keys);
+    }
+}

@@ -1,0 +1,36 @@
+using System.ServiceProcess;
+
+namespace ClueLicenceService
+{
+    partial class cClueLicenceService
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Component Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            // 
+            // cClueLicenceService
+            // 
+            this.CanShutdown = true;
+            this.CanStop = true;
+            this.ServiceName = "cClueLicenceService";
+        }
+
+        #endregion
+    }
+}

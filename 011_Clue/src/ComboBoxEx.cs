@@ -1,0 +1,111 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+
+namespace Clue
+{
+
+    public class ComboBoxEx : ComboBox
+	{
+		public ComboBoxEx()
+		{
+	
+			this.DrawMode = DrawMode.OwnerDrawFixed;
+		}
+
+		/// <summary>
+		/// Draws each entry as description, then " - version", then, when counts are used, either
+		/// the offline label or the licence count. Floating licences show no count. If the item is
+		/// not a cListBoxItemArray, the cast throws and the catch draws plain text instead.
+		/// </summary>
+		protected override void OnDrawItem(DrawItemEventArgs ea)
+		{
+
+			ea.DrawBackground();
+			ea.DrawFocusRectangle();
+		
+		cListBoxItemArray oiCert ;
+			Rectangle rectangle=ea.Bounds;
+			try
+			{
+				oiCert=(cListBoxItemArray) this.Items[ea.Index];
+		
+
+			string suffix=string.Empty;
+			string F=oiCert.Description;
+			
+			if (oiCert.version!=string.Empty)
+			{
+				suffix=suffix +" - " + oiCert.version;
+
+			}
+
+
+
+			if (oiCert.UseCountInDescription)
+			{
+				if (oiCert.IsOffLine)
+				{
+				suffix=suffix +" (" + Translator.Translate.GetTrans("Solo OffLine")+')';
+				}
+				else
+				if (!oiCert.IsFloating)
+				{
+				    suffix=suffix +" (" + oiCert.Count.ToString()+')';
+				}
+
+			}
+
+			F=F+suffix;
+
+				bool changecolor=false;
+				int leftpos=0;
+
+			Color foreColor=ea.ForeColor;
+			
+			if (oiCert.IsOffLine)
+			{
+				changecolor=true;
+			}
+			
+				if (oiCert.Count<1)
+				{
+					changecolor=true;
+				}
+
+			if (oiCert.UseCountInDescription)
+			{
+				if (changecolor) 
+				{
+					// Greys offline or zero-count entries by lowering alpha by 100. For example,
+					// an opaque 255 becomes 155. This only happens when UseCountInDescription is
+					// set.
+					foreColor=Color.FromArgb(foreColor.A-100,foreColor.R,foreColor.G,foreColor.B);
+				
+				}
+			}
+			ea.Graphics.DrawString(F, ea.Font, new SolidBrush(foreColor), rectangle.Left+leftpos, rectangle.Top);
+			
+				
+			}
+			catch
+			{
+				
+				// Index -1 means there is no item, for example the edit area with nothing
+				// selected, so the control text is drawn instead.
+				if(ea.Index!=-1)
+				{
+				ea.Graphics.DrawString(this.Items[ea.Index].ToString(), ea.Font, new SolidBrush(ea.ForeColor), rectangle.Left, rectangle.Top);
+				}
+				else
+				{
+				ea.Graphics.DrawString(this.Text, ea.Font, new SolidBrush(ea.ForeColor), rectangle.Left, rectangle.Top);
+				}
+			}
+			
+	
+			base.OnDrawItem(ea);
+
+		}
+	}
+}
