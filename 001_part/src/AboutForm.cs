@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -13,6 +14,16 @@ public sealed partial class AboutForm : BaseForm {
     /// </summary>
     public AboutForm() {
         InitializeComponent();
+    }
+
+    /// <summary>
+    /// The texts come from the main window that opens this form.
+    /// </summary>
+    private void AboutForm_Load(object sender, EventArgs e) {
+        MainForm main = Owner as MainForm;
+        if (main != null) {
+            infoLabel.Text = string.Join(Environment.NewLine, new string[] { main.Title, main.Subtitle, main.Version, main.Author, main.Copyright });
+        }
     }
 
     /// <summary>

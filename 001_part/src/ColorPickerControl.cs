@@ -83,6 +83,12 @@ public sealed class ColorPickerControl : UserControl
         colorButton.BackColor = color;
     }
 
+    public Color SelectedColor
+    {
+        get { return GetSwatchColor(); }
+        set { SetSwatchColor(value); }
+    }
+
     /// <summary>
     /// The swatch color lives only in the button's BackColor. Any exception while showing the
     /// dialog is swallowed, so the swatch keeps its previous color.

@@ -13,6 +13,11 @@ public static partial class DictionaryLoader {
     public static bool IsChecking = false;
     private static SearchMode searchMode = SearchMode.Auto;
 
+    public enum SearchMode {
+        Auto,
+        Always
+    }
+
     /// <summary>
     /// The argument is not used. This overload always loads the current vocabulary and retries with
     /// the default on failure.
@@ -157,11 +162,11 @@ public static partial class DictionaryLoader {
             GB.WriteDebug(StringLookup.Get(38972968) + result.ErrorType);
             // When the file is missing from the dictionary folder, the app data folder is tried
             // next.
-            if (result.ErrorType == cSearchDictionary.eErrorType.FileNotFound) {
+            if (result.ErrorType == cSearchDictionary.eErrorType.DictionaryNotFound) {
                 result = search.LoadDict(0, dictionaryName, GB.ApplicationDataFolder(), StringLookup.Get(38973146), true);
             }
             GB.WriteDebug(StringLookup.Get(38972968) + result.ErrorType);
-            if (result.ErrorType == cSearchDictionary.eErrorType.FileNotFound) {
+            if (result.ErrorType == cSearchDictionary.eErrorType.DictionaryNotFound) {
                 try {
                     GB.ProgramOptions currentOptions = GB.TheProgramOption;
                     string[] dictionaries = GB.GiveMeDictionaryIntersectedByDatAndIndex(currentOptions.DictFileFolder, GB.ApplicationDataFolder(), false);

@@ -1,5 +1,7 @@
+using System;
 using System.ComponentModel;
 using System.Windows.Forms;
+using Translator;
 
 public sealed partial class KeyEntryForm : BaseForm {
     private IContainer components;
@@ -12,6 +14,17 @@ public sealed partial class KeyEntryForm : BaseForm {
     /// </summary>
     public KeyEntryForm() {
         InitializeComponent();
+    }
+
+    /// <summary>
+    /// The code goes where the ActivationCode switch writes it, and the licensing flow reads it at
+    /// the next start. An empty code writes nothing.
+    /// </summary>
+    private void OkButton_Click(object sender, EventArgs e) {
+        if (keyTextBox.Text.Trim() != string.Empty) {
+            cIO.StreamWriter_Write_And_Close(csSpecialF.ActivationCode_cer_File_ApplicationExecutablePath, false, keyTextBox.Text.Trim(), true);
+            DialogResult = DialogResult.OK;
+        }
     }
 
     /// <summary>

@@ -1,8 +1,11 @@
 using System;
 using System.ComponentModel;
+using System.Diagnostics;
 using System.Drawing;
+using System.IO;
 using System.Windows.Forms;
 using Clue;
+using ClueLicenceClasses;
 
 public sealed partial class MainForm : Form {
     private cVocabolary vocabulary;
@@ -126,6 +129,373 @@ public sealed partial class MainForm : Form {
             components.Dispose();
         }
         base.Dispose(disposing);
+    }
+
+    public enum FocusDirection {
+        Forward,
+        Backward
+    }
+
+    /// <summary>
+    /// Reads the options, fills DictionaryBox and loads the current dictionary, with the splash
+    /// screen up meanwhile.
+    /// </summary>
+    public void Clue2_Load() {
+        using (SplashScreen splash = new SplashScreen()) {
+            splash.Show();
+            Application.DoEvents();
+            Title = Translator.csConstInf.strFullProductName;
+            Version = Application.ProductVersion;
+            Text = Title;
+            ShowHints = showToolTips;
+            menuItem18.Checked = ShowHints;
+            FillDictionaryBox();
+            if (options.Fonts != null) {
+                panel2.Font = options.Fonts;
+            }
+            DictionaryLoader.ValidateVocabulary(true);
+            splash.Close();
+        }
+    }
+
+    /// <summary>
+    /// The list is built anew each time, because cVocabolary reads the deactivated dictionaries
+    /// only when it is created.
+    /// </summary>
+    private void FillDictionaryBox() {
+        options = GB.TheProgramOption;
+        vocabulary = new cVocabolary(Application.ExecutablePath);
+        cListBoxItemArray[] items = vocabulary.GetVocabolaries(false, options.BuyedDicts);
+        isUpdating = true;
+        DictionaryBox.Items.Clear();
+        if (items != null) {
+            DictionaryBox.Items.AddRange(items);
+        }
+        isUpdating = false;
+        SelectDictionaryItem();
+    }
+
+    private void SelectDictionaryItem() {
+        isUpdating = true;
+        for (int i = 0; i < DictionaryBox.Items.Count; i++) {
+            if (((cListBoxItemArray)DictionaryBox.Items[i]).Value.Equals(GB.TheProgramOption.CurrentVocabularyName, StringComparison.OrdinalIgnoreCase)) {
+                DictionaryBox.SelectedIndex = i;
+            }
+        }
+        isUpdating = false;
+    }
+
+    private int RowHeight() {
+        return panel2.Font.Height + 4;
+    }
+
+    private int SelectedRow() {
+        for (int i = 0; Suggestions != null && i < Suggestions.Length; i++) {
+            if (Suggestions[i].Split('\t')[0] == selectedWord) {
+                return i;
+            }
+        }
+        return -1;
+    }
+
+    /// <summary>
+    /// The word at the dictionary's position with its first sense, as "word TAB sense"; empty
+    /// past the last word.
+    /// </summary>
+    private string ReadRow() {
+        string word = string.Empty;
+        string sense = string.Empty;
+        string unused = string.Empty;
+        Dictionary.ReadWord(ref word);
+        if (word != string.Empty) {
+            Dictionary.ReadDefinition(ref word, ref unused, ref unused, ref unused, ref sense, ref unused);
+            word = word + "\t" + sense;
+        }
+        return word;
+    }
+
+    /// <summary>
+    /// Forward lists the words from the text on, as many as the panel shows, and selects the
+    /// first row: the text, or the next word when the text is not a headword. Backward lists the
+    /// words up to that row, which is then the last one.
+    /// </summary>
+    public void Search(string text, FocusDirection direction) {
+        if (Dictionary == null) {
+            return;
+        }
+        int rows = Math.Max(1, panel2.ClientSize.Height / RowHeight());
+        string[] found = new string[rows];
+        int count = 0;
+        Dictionary.Lookup(text);
+        string row = ReadRow();
+        selectedWord = row.Split('\t')[0];
+        // ForwardWord and BackwardWord stay on the last and the first word, so a repeated row
+        // ends the list.
+        while (row != string.Empty && count < rows && (count == 0 || row != found[count - 1])) {
+            found[count++] = row;
+            if (direction == FocusDirection.Forward) {
+                Dictionary.ForwardWord();
+            } else {
+                Dictionary.BackwardWord();
+            }
+            row = ReadRow();
+        }
+        Array.Resize(ref found, count);
+        if (direction == FocusDirection.Backward) {
+            Array.Reverse(found);
+        }
+        Suggestions = found;
+        currentWord = text;
+        panel2.Invalidate();
+    }
+
+    /// <summary>
+    /// Past the last row the next page starts with the following word; before the first row the
+    /// previous page ends with the preceding word.
+    /// </summary>
+    public void MoveSelection(FocusDirection direction) {
+        int index = SelectedRow();
+        if (Dictionary == null || index < 0) {
+            return;
+        }
+        index += direction == FocusDirection.Forward ? 1 : -1;
+        if (index >= 0 && index < Suggestions.Length) {
+            selectedWord = Suggestions[index].Split('\t')[0];
+            panel2.Invalidate();
+            return;
+        }
+        string edge = Suggestions[index < 0 ? 0 : Suggestions.Length - 1].Split('\t')[0];
+        string word = string.Empty;
+        Dictionary.Lookup(edge);
+        if (direction == FocusDirection.Forward) {
+            Dictionary.ForwardWord();
+        } else {
+            Dictionary.BackwardWord();
+        }
+        Dictionary.ReadWord(ref word);
+        if (word != string.Empty && !word.Equals(edge, StringComparison.OrdinalIgnoreCase)) {
+            Search(word, direction);
+        }
+    }
+
+    /// <summary>
+    /// The tooltip holds every sense of the selected word, one per line.
+    /// </summary>
+    public void UpdateHint() {
+        string hint = string.Empty;
+        if (ShowHints && Dictionary != null && selectedWord != string.Empty) {
+            string word = string.Empty;
+            string sense = string.Empty;
+            string unused = string.Empty;
+            Dictionary.Lookup(selectedWord);
+            while (Dictionary.ReadDefinition(ref word, ref unused, ref unused, ref unused, ref sense, ref unused)) {
+                hint = hint + (hint == string.Empty ? string.Empty : Environment.NewLine) + StripColours(sense);
+                Dictionary.ForwardDef();
+            }
+        }
+        HintToolTip.SetToolTip(panel2, hint);
+        int index = SelectedRow();
+        if (hint != string.Empty && index > -1 && panel2.Visible) {
+            HintToolTip.Show(hint, panel2, options.ColumnWordWidth, (index + 1) * RowHeight());
+        }
+    }
+
+    private static string StripColours(string sense) {
+        return System.Text.RegularExpressions.Regex.Replace(sense, @"\{[DULEG]\}", string.Empty);
+    }
+
+    public void RefreshDictionary() {
+        SelectDictionaryItem();
+        Search(SearchBox.Text, FocusDirection.Forward);
+    }
+
+    /// <summary>
+    /// Asks the licence server for the dictionary and keeps its answer in the options.
+    /// </summary>
+    public void SendRequest(cRequest.eTypeOfRequest type, string name) {
+        GB.ProgramOptions o = GB.TheProgramOption;
+        cRequest request = new cRequest(new Translator.cNumericGuid().StringNumericGuid, type);
+        request.DictionariesChoosed = new cList[] { new cList(name, 0) };
+        string dictPath = o.DictFileFolder;
+        string serverIP = o.WindowsServiceServerIP;
+        bool isDemoVersion = o.IsDemoVersion;
+        o.Request = new ClueLicenceServerConnector.cConnector(serverIP).CreteRequest(ref dictPath, ref serverIP, ref request, ref o.UntilValidDateOfSoftware, ref o.CustomerName, ref o.PcRowInserted, ref isDemoVersion, ref o.BuyedDicts);
+        GB.TheProgramOption = o;
+    }
+
+    private void Rows_Paint(object sender, PaintEventArgs e) {
+        if (Suggestions == null) {
+            return;
+        }
+        GB.TextColors colors = options.ProgramColors;
+        int height = RowHeight();
+        int width = panel2.ClientSize.Width;
+        for (int i = 0; i < Suggestions.Length; i++) {
+            string[] parts = Suggestions[i].Split('\t');
+            Color back = parts[0] == selectedWord ? colors.SelectedRow : i % 2 == 0 ? colors.Row : colors.AlternateRow;
+            using (SolidBrush brush = new SolidBrush(back)) {
+                e.Graphics.FillRectangle(brush, 0, i * height, width, height);
+            }
+            TextRenderer.DrawText(e.Graphics, parts[0], panel2.Font, new Rectangle(2, i * height, options.ColumnWordWidth - 4, height), colors.Word, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+            TextRenderer.DrawText(e.Graphics, StripColours(parts[1]), panel2.Font, new Rectangle(options.ColumnWordWidth, i * height, width - options.ColumnWordWidth, height), colors.D, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+        }
+    }
+
+    private void Rows_Resize(object sender, EventArgs e) {
+        if (Dictionary != null) {
+            Search(currentWord, FocusDirection.Forward);
+        }
+    }
+
+    private void SearchBox_TextChanged(object sender, EventArgs e) {
+        lastInputTime = DateTime.Now;
+    }
+
+    /// <summary>
+    /// The search runs once the text has stayed unchanged for 300 ms, and the text is recorded in
+    /// the history.
+    /// </summary>
+    private void RefreshTimer_Tick(object sender, EventArgs e) {
+        if (canSearch && SearchBox.Text != lastSearch && (DateTime.Now - lastInputTime).TotalMilliseconds >= 300) {
+            lastSearch = SearchBox.Text;
+            Search(lastSearch, FocusDirection.Forward);
+            history.Add(lastSearch);
+            UpdateHint();
+        }
+    }
+
+    private void SearchBox_KeyDown(object sender, KeyEventArgs e) {
+        if (e.KeyCode == Keys.Up || e.KeyCode == Keys.Down) {
+            e.Handled = true;
+            MoveSelection(e.KeyCode == Keys.Down ? FocusDirection.Forward : FocusDirection.Backward);
+            UpdateHint();
+        }
+    }
+
+    private void DictionaryBox_SelectedIndexChanged(object sender, EventArgs e) {
+        if (!isUpdating && DictionaryBox.SelectedItem != null) {
+            DictionaryLoader.ValidateVocabulary(((cListBoxItemArray)DictionaryBox.SelectedItem).Value);
+        }
+    }
+
+    /// <summary>
+    /// The history word goes into SearchBox as the last search, so the timer does not record it
+    /// again.
+    /// </summary>
+    private void ShowHistoryWord(string word) {
+        if (word != string.Empty) {
+            lastSearch = word;
+            SearchBox.Text = word;
+            SearchBox.SelectionStart = word.Length;
+            Search(word, FocusDirection.Forward);
+            UpdateHint();
+        }
+    }
+
+    private void Back_Click(object sender, EventArgs e) {
+        ShowHistoryWord(history.Back());
+    }
+
+    private void Forward_Click(object sender, EventArgs e) {
+        ShowHistoryWord(history.Forward());
+    }
+
+    private void NextWord_Click(object sender, EventArgs e) {
+        MoveSelection(FocusDirection.Forward);
+        UpdateHint();
+    }
+
+    private void PreviousWord_Click(object sender, EventArgs e) {
+        MoveSelection(FocusDirection.Backward);
+        UpdateHint();
+    }
+
+    private void ChooseDictionary_Click(object sender, EventArgs e) {
+        using (DictionaryPickerForm picker = new DictionaryPickerForm(GB.TheProgramOption.CurrentVocabularyName)) {
+            picker.ShowDialog(this);
+        }
+    }
+
+    private void ActivateDictionaries_Click(object sender, EventArgs e) {
+        using (DictionaryPickerForm picker = new DictionaryPickerForm(GB.TheProgramOption.CurrentVocabularyName)) {
+            picker.DictionaryList.CheckBoxes = true;
+            picker.ShowDialog(this);
+        }
+        FillDictionaryBox();
+    }
+
+    private void Exit_Click(object sender, EventArgs e) {
+        Close();
+    }
+
+    private void Cut_Click(object sender, EventArgs e) {
+        SearchBox.Cut();
+    }
+
+    private void Copy_Click(object sender, EventArgs e) {
+        SearchBox.Copy();
+    }
+
+    private void Paste_Click(object sender, EventArgs e) {
+        SearchBox.Paste();
+    }
+
+    private void SelectAll_Click(object sender, EventArgs e) {
+        SearchBox.SelectAll();
+    }
+
+    private void Clear_Click(object sender, EventArgs e) {
+        SearchBox.Clear();
+    }
+
+    private void Colours_Click(object sender, EventArgs e) {
+        using (OptionsForm form = new OptionsForm()) {
+            form.ShowDialog(this);
+        }
+        options = GB.TheProgramOption;
+        panel2.Invalidate();
+    }
+
+    private void ShowHints_CheckedChanged(object sender, EventArgs e) {
+        ShowHints = menuItem18.Checked;
+        UpdateHint();
+    }
+
+    /// <summary>
+    /// The full options dialog is the ClueOptions program beside this one.
+    /// </summary>
+    private void AllOptions_Click(object sender, EventArgs e) {
+        try {
+            Process.Start(Path.Combine(Translator.csSpecialF.Application_ExecutableDirectory, "ClueOptions.exe"));
+        } catch (Exception ex) {
+            Translator.csMessageBoxx.Show(ex.Message, MessageBoxIcon.Error);
+        }
+    }
+
+    private void Help_Click(object sender, EventArgs e) {
+        try {
+            Process.Start(HelpUrl);
+        } catch (Exception ex) {
+            Translator.csMessageBoxx.Show(ex.Message, MessageBoxIcon.Error);
+        }
+    }
+
+    private void EnterKey_Click(object sender, EventArgs e) {
+        using (KeyEntryForm form = new KeyEntryForm()) {
+            form.ShowDialog(this);
+        }
+    }
+
+    private void Register_Click(object sender, EventArgs e) {
+        using (RegistrationForm form = new RegistrationForm()) {
+            form.ShowDialog(this);
+        }
+    }
+
+    private void About_Click(object sender, EventArgs e) {
+        using (AboutForm form = new AboutForm()) {
+            form.ShowDialog(this);
+        }
     }
 
     /// <summary>

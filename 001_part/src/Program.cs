@@ -29,7 +29,7 @@ static class StartupProgram
         {
             csOtherStuff.WriteError_Clue_Documents(ex);
 
-            (new cErrorReporter()).ShowErrorAndSendToWS(ex);
+            (new ClueTypeSelector.cErrorReporter()).ShowErrorAndSendToWS(ex);
         }
     }
     static void ClueStart_Run()
@@ -253,7 +253,7 @@ static class StartupProgram
                 // file and never opens the main window.
                 if (bTest)
                 {
-                    using (fTest fActivationCode = new fTest(true))
+                    using (OptionsForm fActivationCode = new OptionsForm())
                     {
                         fActivationCode.ShowDialog();
                     }
@@ -542,7 +542,7 @@ static class StartupProgram
     }
     private static void ClueStart_ThreadException(object sender, ThreadExceptionEventArgs e)
     {
-        new cErrorReporter().ShowErrorAndSendToWS(e.Exception);
+        new ClueTypeSelector.cErrorReporter().ShowErrorAndSendToWS(e.Exception);
     }
     private static void ThreadScanRedirect_Called()
     {
@@ -661,7 +661,7 @@ static class StartupProgram
         {
             string sDictFolder = string.Empty;
 
-            cScanner.sPC mOPC = default(cScanner.sPC);
+            cScanner.HostInfo mOPC = default(cScanner.HostInfo);
 
             bResult = false;
 
@@ -709,7 +709,7 @@ static class StartupProgram
             }
             else
             {
-                mOPC = new cScanner.sPC(MyAlsoName, string.Empty);
+                mOPC = new cScanner.HostInfo(MyAlsoName, string.Empty);
                 mOPC.Setted = 111;
             }
 

@@ -127,7 +127,7 @@ namespace ClueLicenceService
             try
             {
                 LS = new cLicenceServerFN();
-                LS.InitTheListnerWithError(ref Result, ref  ExLic, cUseful.eMode.UseLicenceFile);
+                LS.InitTheListnerWithError(ref Result, ref  ExLic, cUseful.eMode.File);
             }
             catch (Exception Exc) { Ex = Exc; }
 

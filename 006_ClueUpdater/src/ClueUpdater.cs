@@ -7,7 +7,6 @@ using ICSharpCode.SharpZipLib.Zip;
 using System.IO;
 using System.Security.Cryptography;
 using System.Management;
-using ClueDictionary;
 using ClueUpdater.ClueWebReference;
 
 namespace ClueUpdater

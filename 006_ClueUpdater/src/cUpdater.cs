@@ -14,6 +14,7 @@ using ClueTypeSelector;
 using System.Management;
 using ClueUpdater.ClueWebReference;
 using ClueUpdater.ClueLicenceWebReference;
+using ClueLicenceClasses;
 
 
 namespace ClueUpdater
@@ -389,7 +390,7 @@ namespace ClueUpdater
                 {
                     _IsFirstTime = true;
 
-                    if (csOtherStuff.AppTypeOfStart2 == ClueTypeSelector.csTypeOfStart.TypeOfStart2.ShowEula)
+                    if (csOtherStuff.AppTypeOfStart2 == (int)ClueTypeSelector.csTypeOfStart.TypeOfStart2.ShowEula)
                     {
                         _DownloadVocabolaryForMyOrder = true;
                     }

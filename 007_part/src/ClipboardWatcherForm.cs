@@ -63,6 +63,11 @@ public partial class ClipboardWatcherForm : System.Windows.Forms.Form
         _DrawContenteChain = SetClipboardViewer(this.Handle);
     }
 
+    public void SetClipboardHandler(ClipboardMessageHandler handler)
+    {
+        RedrawContentDueClipboardChange = handler;
+    }
+
     protected override void WndProc(ref Message m)
     {
         switch (m.Msg)

@@ -17,7 +17,9 @@ namespace CommonSetup
 
             SharedServer = 4,
             Clue_and_Express_NetworkMode = 5,
-            Clue_and_Express_NetworkModeMSI = 6
+            Clue_and_Express_NetworkModeMSI = 6,
+            Clue_Demo = 7,
+            Clue_FullDb = 8
         };
         public enum SetupType
         {
@@ -119,6 +121,10 @@ namespace CommonSetup
                     break;
                 case InstallationProduct.Shared:
                     ret = new string[1] { "Clue_and_Express.exe" };
+                    break;
+                case InstallationProduct.Clue_Demo:
+                case InstallationProduct.Clue_FullDb:
+                    ret = new string[1] { "Clue.exe" };
                     break;
 
             }

@@ -1,0 +1,138 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using ClueTypeSelector;
+using ClueUpdater;
+using ClueUpdater.ClueLicenceWebReference;
+using Xunit;
+
+public class UpdaterTests
+{
+    static string NewTempDir()
+    {
+        string d = Path.Combine(Path.GetTempPath(), "UpdaterTests_" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(d);
+        return d;
+    }
+
+    // The start's licensing flow: a typed code goes to the licence web service, which refuses it;
+    // the user retries, so the refused code and the (empty) order are dropped from the stored
+    // licence information and the code is asked for again.
+    [Fact]
+    public void LicensingFlow_RefusedCode_KeepsNoOrderAndAsksAgain()
+    {
+        new cLicensingInformation(cLicensingInformation.eMode.TakeFromMyOwnDictionaryPath, string.Empty).DeleteThis(true);
+        string dir = NewTempDir();
+        int codeDialogs = 0, boxes = 0;
+        cLicensingInformation storedAtSecondAsk = null;
+        bool storedFileAtSecondAsk = false;
+
+        Thread t = new Thread(() =>
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 300 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    if (!f.Visible) continue;
+                    if (f is fLicenseCode)
+                    {
+                        if (++codeDialogs == 1)
+                        {
+                            f.Controls.OfType<TextBox>().First().Text = "TEST1-CODE2-ABCDE-34567";
+                            f.DialogResult = DialogResult.OK;
+                        }
+                        else
+                        {
+                            var li = new cLicensingInformation(cLicensingInformation.eMode.TakeFromMyOwnDictionaryPath, string.Empty);
+                            storedFileAtSecondAsk = File.Exists(li.ApplicationLicensingInformationFile());
+                            storedAtSecondAsk = li.LoadThis();
+                            timer.Stop();
+                            Thread.CurrentThread.Abort();
+                        }
+                    }
+                    else
+                    {
+                        boxes++;
+                        f.DialogResult = DialogResult.Retry;
+                    }
+                }
+            };
+            timer.Start();
+            try
+            {
+                new cUpdater(cLicensingInformation.eMode.TakeFromMyOwnDictionaryPath).DownloadVocabolaryForMyOrder(dir, false);
+            }
+            catch (ThreadAbortException) { }
+        });
+        t.SetApartmentState(ApartmentState.STA);
+        t.IsBackground = true;
+        t.Start();
+        Assert.True(t.Join(60000), "the licensing flow did not come back to the code dialog");
+
+        Assert.Equal(2, codeDialogs);
+        Assert.Equal(1, boxes);
+        Assert.True(storedFileAtSecondAsk);
+        Assert.NotNull(storedAtSecondAsk);
+        Assert.Null(storedAtSecondAsk.Order);
+        Assert.Equal(string.Empty, storedAtSecondAsk.ActivationCode);
+        Assert.DoesNotContain("TEST1-CODE2-ABCDE-34567", storedAtSecondAsk.ActivationCodes ?? new string[0]);
+        Directory.Delete(dir, true);
+    }
+
+    [Fact]
+    public void TypeOfStart_ReadFromFirstLine_MissingOrUnknownIsOwnDictionaryPath()
+    {
+        string dir = NewTempDir();
+        Assert.Equal(csTypeOfStart.TypeOfStart.TakeFromMyOwnDictionaryPath, csTypeOfStart.GetTypeOfStart(dir));
+
+        File.WriteAllText(Path.Combine(dir, "TypeOfStart.txt"), "clue_node\nFull_version\n");
+        Assert.Equal(csTypeOfStart.TypeOfStart.clue_node, csTypeOfStart.GetTypeOfStart(dir));
+
+        File.WriteAllText(Path.Combine(dir, "TypeOfStart.txt"), "NoSuchStart\n");
+        Assert.Equal(csTypeOfStart.TypeOfStart.TakeFromMyOwnDictionaryPath, csTypeOfStart.GetTypeOfStart(dir));
+
+        // The name it shares with Clue.GB.eTypeOfStart has the same number there.
+        Assert.Equal((int)Clue.GB.eTypeOfStart.trial_database, (int)csTypeOfStart.TypeOfStart.trial_database);
+        Directory.Delete(dir, true);
+    }
+
+    [Fact]
+    public void LicensingInformation_SavedLoadedAndDeleted()
+    {
+        var li = new cLicensingInformation(cLicensingInformation.eMode.TakeFromMyOwnDictionaryPath, "AAAAA-BBBBB");
+        li.DeleteThis(false);
+        Assert.Null(li.LoadThis());
+
+        li.ActivationCode = "AAAAA-BBBBB";
+        li.Order = new cOrder { CustomerName = "Tester", Details = new[] { new cOrderDetail { BoughtDictionary = "dict_enit", Version_ = 700 } } };
+        li.SaveThis(li);
+        var loaded = li.LoadThis();
+        Assert.Equal("Tester", loaded.Order.CustomerName);
+        Assert.Equal("dict_enit", loaded.Order.Details[0].BoughtDictionary);
+        Assert.Equal("AAAAA-BBBBB", loaded.ActivationCode);
+
+        loaded.DeleteThisActivationCode("AAAAA-BBBBB");
+        Assert.Equal(string.Empty, loaded.ActivationCode);
+        Assert.Empty(loaded.ActivationCodes);
+
+        loaded.DeleteThis(true);
+        Assert.Null(loaded.Order);
+        Assert.Null(li.LoadThis());
+    }
+
+    // The type selector takes a registered PC as this one only above 11001: same disk and name,
+    // and the same user or network.
+    [Fact]
+    public void PCComparer_ScoresMatchingFields()
+    {
+        var a = new cWhoAreYou { HardDisk = "1234", PCName = "PC", UserName = "u", NetworkName = "n", OS = "os" };
+        var c = new cPCComparer();
+        Assert.Equal(11111, c.Compare(a, a));
+        Assert.True(c.Compare(a, new cWhoAreYou { HardDisk = "1234", PCName = "pc", UserName = "x", NetworkName = "n", OS = "y" }) > 11001);
+        Assert.False(c.Compare(a, new cWhoAreYou { HardDisk = "1234", PCName = "PC", UserName = "x", NetworkName = "y", OS = "os" }) > 11001);
+        Assert.Equal(0, c.Compare(a, new cWhoAreYou()));
+    }
+}
