@@ -146,7 +146,6 @@ public sealed partial class MainForm : Form {
             Application.DoEvents();
             Title = Translator.csConstInf.strFullProductName;
             Version = Application.ProductVersion;
-            Text = Title;
             ShowHints = showToolTips;
             menuItem18.Checked = ShowHints;
             FillDictionaryBox();
