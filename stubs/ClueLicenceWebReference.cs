@@ -12,6 +12,7 @@ namespace ClueUpdater.ClueLicenceWebReference
         public static string WSAddress = "http://localhost/LicenceService.asmx";
     }
 
+    [System.Web.Services.WebServiceBinding(Name = "LicenceServiceSoap", Namespace = "http://tempuri.org/")]
     public class LicenceService : SoapHttpClientProtocol
     {
         public LicenceService()

@@ -6,6 +6,7 @@ using System.Web.Services.Protocols;
 
 namespace ClueUpdater.ClueWebReference
 {
+    [System.Web.Services.WebServiceBinding(Name = "DictionaryServiceSoap", Namespace = "http://tempuri.org/")]
     public class DictionaryService : SoapHttpClientProtocol
     {
         public CheckNewVersionResult CheckSoftwareUpdates()

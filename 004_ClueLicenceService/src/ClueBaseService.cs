@@ -14,11 +14,7 @@ namespace ClueLicenceService
         protected void Init(string source)
         {
             cUseful.Mode_ = cUseful.eMode.Service;
-            try
-            {
-                EventLog.Source = source;
-            }
-            catch { }
+            EventLog.Source = source;
         }
 
         protected void Write_(string text)

@@ -9,7 +9,6 @@ namespace ClueOptions
         static void Main()
         {
             Application.EnableVisualStyles();
-            Application.SetCompatibleTextRenderingDefault(false);
             new Translator.cCultureManager().RunApplication();
             Application.Run(new fOptions());
         }

@@ -30,10 +30,12 @@ public class OptionsDialogTests
     }
 
     // Opens the dialog on the options given (none: the defaults) and waits for the timer to bring in the fonts.
-    static fOptions Open(Action<GB.ProgramOptions> change = null)
+    delegate void Change(ref GB.ProgramOptions o);
+
+    static fOptions Open(Change change = null)
     {
         File.Delete(GB.ApplicationOptionsFile(false));
-        if (change != null) { GB.ProgramOptions o = GB.TheProgramOption; change(o); GB.TheProgramOption = o; }
+        if (change != null) { GB.ProgramOptions o = GB.TheProgramOption; change(ref o); GB.TheProgramOption = o; }
         fOptions f = new fOptions();
         Pump(() => F<ListBox>(f, "lbFonts").Enabled);
         return f;
@@ -53,7 +55,7 @@ public class OptionsDialogTests
     public void OpensWithTheSavedOptionsShown()
     {
         FontFamily fam = Families().Last();
-        using (fOptions f = Open(o =>
+        using (fOptions f = Open((ref GB.ProgramOptions o) =>
         {
             o.ColumnWordWidth = 250; o.QuickCopy = true; o.TopMost = true; o.HideIfClient = true;
             o.WindowsServiceServerIP = "127.0.0.1"; o.AlwaysUseThisNetworkServer = true;

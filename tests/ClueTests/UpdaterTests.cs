@@ -28,6 +28,7 @@ public class UpdaterTests
         int codeDialogs = 0, boxes = 0;
         cLicensingInformation storedAtSecondAsk = null;
         bool storedFileAtSecondAsk = false;
+        var asked = new ManualResetEvent(false);
 
         Thread t = new Thread(() =>
         {
@@ -50,7 +51,7 @@ public class UpdaterTests
                             storedFileAtSecondAsk = File.Exists(li.ApplicationLicensingInformationFile());
                             storedAtSecondAsk = li.LoadThis();
                             timer.Stop();
-                            Thread.CurrentThread.Abort();
+                            asked.Set();
                         }
                     }
                     else
@@ -70,7 +71,10 @@ public class UpdaterTests
         t.SetApartmentState(ApartmentState.STA);
         t.IsBackground = true;
         t.Start();
-        Assert.True(t.Join(60000), "the licensing flow did not come back to the code dialog");
+        Assert.True(asked.WaitOne(60000), "the licensing flow did not come back to the code dialog");
+        // Only a kill of the process ends the flow after a refusal; the flow's thread is aborted instead.
+        t.Abort();
+        Assert.True(t.Join(10000));
 
         Assert.Equal(2, codeDialogs);
         Assert.Equal(1, boxes);
