@@ -161,15 +161,12 @@ namespace Translator
             if (Me) KillApplication();
         }
         /// <summary>
-        /// Starts the program's executable from this one's folder; when that program is this one,
-        /// this process ends.
+        /// Starts the program's executable from this one's folder, then this process ends.
         /// </summary>
         public static void RestartApplication(ApplicationToRestart App)
         {
-            string exe = Path.Combine(csSpecialF.Application_ExecutableDirectory, App.ToString() + ".exe");
-            Process.Start(exe);
-            if (exe.Equals(csSpecialF.System_Windows_Forms_Application_ExecutablePath, StringComparison.OrdinalIgnoreCase))
-                KillApplication();
+            Process.Start(Path.Combine(csSpecialF.Application_ExecutableDirectory, App.ToString() + ".exe"));
+            KillApplication();
         }
         /// <summary>Tells the user Message, then restarts.</summary>
         public static void RestartApplication(ApplicationToRestart App, string Message)
