@@ -13,7 +13,7 @@ namespace ClueUpdater
         {
             InitializeComponent();
             if (!NoActivationCodeYet)
-                lMessage.Text = "Your activation code was not accepted. Please enter another one:";
+                lMessage.Text = "The code was not accepted. Please enter another one:";
         }
 
         public string ActivationCode

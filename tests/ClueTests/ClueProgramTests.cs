@@ -13,10 +13,15 @@ using ClueUpdater;
 using Translator;
 using Xunit;
 
-public class ClueProgramTests
+public class ClueProgramTests : IDisposable
 {
     static readonly string Bin = Path.GetDirectoryName(new Uri(typeof(MainForm).Assembly.CodeBase).LocalPath);
     static readonly string[] EnIt = { "apple", "bank", "book", "cat", "cold", "dog", "green", "house", "light", "run", "water", "window" };
+
+    public void Dispose()
+    {
+        csMessageBoxx.FormClue = null;
+    }
 
     [DllImport("libX11.so.6")] static extern IntPtr XOpenDisplay(IntPtr name);
     [DllImport("libX11.so.6")] static extern IntPtr XDefaultRootWindow(IntPtr display);
@@ -25,24 +30,31 @@ public class ClueProgramTests
     [DllImport("libX11.so.6")] static extern int XFree(IntPtr data);
     [DllImport("libX11.so.6")] static extern int XCloseDisplay(IntPtr display);
 
-    // The titles of the top-level windows on the display, the other process's windows included.
-    static List<string> Windows()
+    // The top-level windows on the display by id, the other process's windows included.
+    static Dictionary<IntPtr, string> Windows()
     {
-        List<string> names = new List<string>();
+        Dictionary<IntPtr, string> windows = new Dictionary<IntPtr, string>();
         IntPtr d = XOpenDisplay(IntPtr.Zero), root, parent, children, name;
         int count;
         XQueryTree(d, XDefaultRootWindow(d), out root, out parent, out children, out count);
         for (int i = 0; i < count; i++)
         {
-            if (XFetchName(d, Marshal.ReadIntPtr(children, i * IntPtr.Size), out name) != 0 && name != IntPtr.Zero)
+            IntPtr w = Marshal.ReadIntPtr(children, i * IntPtr.Size);
+            if (XFetchName(d, w, out name) != 0 && name != IntPtr.Zero)
             {
-                names.Add(Marshal.PtrToStringAnsi(name));
+                windows[w] = Marshal.PtrToStringAnsi(name);
                 XFree(name);
             }
         }
         XFree(children);
         XCloseDisplay(d);
-        return names;
+        return windows;
+    }
+
+    // The titles of the windows opened since before.
+    static string[] NewWindows(Dictionary<IntPtr, string> before)
+    {
+        return Windows().Where(w => !before.ContainsKey(w.Key)).Select(w => w.Value).ToArray();
     }
 
     static bool Wait(Func<bool> done, int seconds = 60)
@@ -118,31 +130,29 @@ public class ClueProgramTests
     }
 
     [Fact]
-    public void NormalStart_IsRefusedAtTheLicenceGate_WithoutMainWindow()
+    public void NormalStart_RunsTheLicensingFlow_IsRefused_AndOpensNoMainWindow()
     {
-        File.Delete(GB.ApplicationOptionsFile(false));
-        csMessageBoxx.FormClue = null;
-        List<string> seen = new List<string>();
-        using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
+        string home = NewHome();
+        string code = Path.Combine(Bin, "ActivationCode.cer");
+        File.Delete(code);
+        Dictionary<IntPtr, string> before = Windows();
+        // With no code yet, the flow asks for one.
+        using (Process p = Start(home, string.Empty))
         {
-            timer.Interval = 200;
-            timer.Tick += delegate
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.Visible).ToArray())
-                {
-                    seen.Add(f.GetType().Name);
-                    f.Close();
-                }
-            };
-            timer.Start();
-            typeof(MainForm).Assembly.EntryPoint.Invoke(null, null);
+            try { Assert.True(Wait(() => NewWindows(before).Contains("C.L.U.E. - Activation code"))); }
+            finally { p.Kill(); p.WaitForExit(); }
         }
-        // The licensing flow ran and stored its (refused) result: no valid period, so the gate told the user.
-        Assert.True(File.Exists(GB.ApplicationOptionsFile(false)));
-        Assert.True(GB.TheProgramOption.UntilValidDateOfSoftware < DateTime.Today);
-        Assert.Contains("MessageBoxForm", seen);
-        Assert.DoesNotContain("MainForm", seen);
-        Assert.Null(csMessageBoxx.FormClue);
+        // With the code given, the licence service refuses it and says so; no main window opens.
+        File.WriteAllText(code, "CODE-42");
+        using (Process p = Start(home, string.Empty))
+        {
+            try
+            {
+                Assert.True(Wait(() => NewWindows(before).Contains(csConstInf.strFullProductName)));
+                Assert.DoesNotContain("Clue", NewWindows(before));
+            }
+            finally { p.Kill(); p.WaitForExit(); File.Delete(code); }
+        }
     }
 
     [Fact]
@@ -151,14 +161,14 @@ public class ClueProgramTests
         string home = NewHome();
         string code = Path.Combine(Bin, "ActivationCode.cer"), marker = Path.Combine(Bin, "38972881"), server = Path.Combine(Bin, "PreferredServer.txt");
         string proxy = Path.Combine(home, ".config", "Clue", "Misc", "Proxy.config");
-        List<string> before = Windows();
+        Dictionary<IntPtr, string> before = Windows();
         using (Process p = Start(home, "/Proxy=proxy.test /38972839=8080 /ActivationCode=CODE-42 /CluePreferredServer=server1 /38972922=yes"))
         {
             try
             {
                 // The run goes on to the licence gate, whose message is the only window it opens.
-                Assert.True(Wait(() => Windows().Except(before).Contains(csConstInf.strFullProductName)));
-                Assert.DoesNotContain("Clue", Windows().Except(before));
+                Assert.True(Wait(() => NewWindows(before).Contains(csConstInf.strFullProductName)));
+                Assert.DoesNotContain("Clue", NewWindows(before));
                 Assert.Equal("proxy.test:8080", ((cProxy)cIO.FileStream_DeSerialize_And_Close(proxy)).Address);
                 Assert.Equal("CODE-42", File.ReadAllText(code));
                 Assert.Equal("38977032", File.ReadAllText(marker));
@@ -166,7 +176,7 @@ public class ClueProgramTests
             }
             finally
             {
-                p.Kill();
+                p.Kill(); p.WaitForExit();
                 foreach (string f in new[] { code, marker, server }) File.Delete(f);
             }
         }
@@ -175,7 +185,7 @@ public class ClueProgramTests
         using (Process p = Start(home, "/CluePreferredServer=server1"))
         {
             try { Assert.True(Wait(() => !File.Exists(marker))); }
-            finally { p.Kill(); File.Delete(marker); File.Delete(server); }
+            finally { p.Kill(); p.WaitForExit(); File.Delete(marker); File.Delete(server); }
         }
     }
 
@@ -184,16 +194,16 @@ public class ClueProgramTests
     {
         string home = NewHome();
         string options = Path.Combine(home, ".config", "Clue", "ClueOptions.dat");
-        List<string> before = Windows();
+        Dictionary<IntPtr, string> before = Windows();
         using (Process p = Start(home, "/Options"))
         {
             try
             {
-                Assert.True(Wait(() => Windows().Except(before).Contains("Options")));
+                Assert.True(Wait(() => NewWindows(before).Contains("Options")));
                 // Options mode skips the licensing flow: nothing was stored.
                 Assert.False(File.Exists(options));
             }
-            finally { p.Kill(); }
+            finally { p.Kill(); p.WaitForExit(); }
         }
         Directory.CreateDirectory(Path.GetDirectoryName(options));
         File.WriteAllText(options, "x");

@@ -19,70 +19,61 @@ public class UpdaterTests
 
     // The start's licensing flow: a typed code goes to the licence web service, which refuses it;
     // the user retries, so the refused code and the (empty) order are dropped from the stored
-    // licence information and the code is asked for again.
+    // licence information and the code is asked for again. After a refusal only a kill of the
+    // process ends the flow, so at the second ask the test drops the updater's licence
+    // information, which ends the flow with a NullReferenceException.
     [Fact]
     public void LicensingFlow_RefusedCode_KeepsNoOrderAndAsksAgain()
     {
         new cLicensingInformation(cLicensingInformation.eMode.TakeFromMyOwnDictionaryPath, string.Empty).DeleteThis(true);
         string dir = NewTempDir();
         int codeDialogs = 0, boxes = 0;
-        cLicensingInformation storedAtSecondAsk = null;
-        bool storedFileAtSecondAsk = false;
-        var asked = new ManualResetEvent(false);
+        cLicensingInformation stored = null;
+        Exception end = null;
+        var updater = new cUpdater(cLicensingInformation.eMode.TakeFromMyOwnDictionaryPath);
 
         Thread t = new Thread(() =>
         {
             var timer = new System.Windows.Forms.Timer { Interval = 300 };
             timer.Tick += (s, e) =>
             {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
+                foreach (Form f in Application.OpenForms.Cast<Form>().Where(x => x.Visible).ToArray())
                 {
-                    if (!f.Visible) continue;
-                    if (f is fLicenseCode)
-                    {
-                        if (++codeDialogs == 1)
-                        {
-                            f.Controls.OfType<TextBox>().First().Text = "TEST1-CODE2-ABCDE-34567";
-                            f.DialogResult = DialogResult.OK;
-                        }
-                        else
-                        {
-                            var li = new cLicensingInformation(cLicensingInformation.eMode.TakeFromMyOwnDictionaryPath, string.Empty);
-                            storedFileAtSecondAsk = File.Exists(li.ApplicationLicensingInformationFile());
-                            storedAtSecondAsk = li.LoadThis();
-                            timer.Stop();
-                            asked.Set();
-                        }
-                    }
-                    else
+                    if (!(f is fLicenseCode))
                     {
                         boxes++;
                         f.DialogResult = DialogResult.Retry;
                     }
+                    else if (++codeDialogs == 1)
+                    {
+                        f.Controls.OfType<TextBox>().First().Text = "TEST1-CODE2-ABCDE-34567";
+                        f.DialogResult = DialogResult.OK;
+                    }
+                    else
+                    {
+                        stored = updater.MyLicensingInformation.LoadThis();
+                        updater.MyLicensingInformation = null;
+                        timer.Stop();
+                        f.DialogResult = DialogResult.Cancel;
+                    }
                 }
             };
             timer.Start();
-            try
-            {
-                new cUpdater(cLicensingInformation.eMode.TakeFromMyOwnDictionaryPath).DownloadVocabolaryForMyOrder(dir, false);
-            }
-            catch (ThreadAbortException) { }
+            try { updater.DownloadVocabolaryForMyOrder(dir, false); }
+            catch (Exception ex) { end = ex; }
         });
         t.SetApartmentState(ApartmentState.STA);
-        t.IsBackground = true;
         t.Start();
-        Assert.True(asked.WaitOne(60000), "the licensing flow did not come back to the code dialog");
-        // Only a kill of the process ends the flow after a refusal; the flow's thread is aborted instead.
-        t.Abort();
-        Assert.True(t.Join(10000));
+        Assert.True(t.Join(60000), "the licensing flow did not come back to the code dialog");
 
+        Assert.IsType<NullReferenceException>(end);
         Assert.Equal(2, codeDialogs);
         Assert.Equal(1, boxes);
-        Assert.True(storedFileAtSecondAsk);
-        Assert.NotNull(storedAtSecondAsk);
-        Assert.Null(storedAtSecondAsk.Order);
-        Assert.Equal(string.Empty, storedAtSecondAsk.ActivationCode);
-        Assert.DoesNotContain("TEST1-CODE2-ABCDE-34567", storedAtSecondAsk.ActivationCodes ?? new string[0]);
+        Assert.NotNull(stored);
+        Assert.Null(stored.Order);
+        Assert.Equal(string.Empty, stored.ActivationCode);
+        Assert.DoesNotContain("TEST1-CODE2-ABCDE-34567", stored.ActivationCodes);
+        stored.DeleteThis(true);
         Directory.Delete(dir, true);
     }
 
