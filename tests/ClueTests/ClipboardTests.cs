@@ -3,6 +3,7 @@ extern alias clip;
 using System;
 using System.Drawing;
 using System.Globalization;
+using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -19,9 +20,10 @@ public class ClipboardTests : IDisposable
 
     public ClipboardTests()
     {
+        // Default options (no bought or deactivated dictionaries left by other tests), on the samples.
+        File.Delete(GB.ApplicationOptionsFile(false));
         GB.ProgramOptions po = GB.TheProgramOption;
         po.DictFileFolder = TestPaths.Dictionaries;
-        po.TopMost = false;
         GB.TheProgramOption = po;
         Thread.CurrentThread.CurrentUICulture = CultureInfo.InvariantCulture;
         clip::AppState.MainWindow = null;

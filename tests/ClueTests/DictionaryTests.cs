@@ -114,6 +114,7 @@ public class DictionaryTests
     [Fact]
     public void Options_DefaultsSaveAndLoad()
     {
+        GB.TheProgramOption_Maintein_Request = false; // the options dialog's tests leave it set
         File.Delete(GB.ApplicationOptionsFile(false));
         GB.ProgramOptions po = GB.TheProgramOption;
         Assert.True(po.IsFirstTime);
