@@ -61,7 +61,7 @@ namespace ClueUpdater
 
         public string ApplicationLicensingInformationFile()
         {
-            return Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Clue"), "LicensingInformation.dat");
+            return csSpecialF.LicensingInformation_db_File_Common;
         }
 
         /// <summary>

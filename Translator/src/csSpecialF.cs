@@ -39,7 +39,8 @@ namespace Translator
         public static string ConfigProxyFileNULL { get { return Path.Combine(MiscFolder_UserAppDataPath, "ProxyNULL.config"); } }
         public static string ConfigProxyFileNULL2 { get { return Path.Combine(CommonAppData, "ProxyNULL.config"); } }
 
-        public static string LicensingInformation_db_File_Common { get { return Path.Combine(CommonAppData, "LicensingInformation.db"); } }
+        /// <summary>The licensing information of the programs (cLicensingInformation), kept per user.</summary>
+        public static string LicensingInformation_db_File_Common { get { return Path.Combine(AppData, "LicensingInformation.db"); } }
         public static string ClueLicenceService_LOG_File { get { return Path.Combine(CommonAppData, "ClueLicenceService.log"); } }
         /// <summary>Configuration folder of the licence service, deleted at each of its starts.</summary>
         public static string System32Configs { get { return Path.Combine(CommonAppData, "Configs"); } }
