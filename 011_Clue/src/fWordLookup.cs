@@ -24,9 +24,6 @@ namespace Clue
             if (GB.TheProgramOption.TopMost) { TopMost = true; }
 
             this.InitializeComponent();
-            // Under Mono, text formatted before the handle exists loses its colours (or throws)
-            // when the handle is made, so the handle is made first.
-            IntPtr handle = richTextBox1.Handle;
             _SearcheDword = SearchedWord_;
             _FindedWord = FindedWord_;
             _DictionaryName = DictionaryName;
