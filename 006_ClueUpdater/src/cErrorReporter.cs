@@ -16,7 +16,7 @@ namespace ClueUpdater
         public void ShowErrorAndSendToWS(Exception ex)
         {
             csOtherStuff.WriteError_Clue_Documents(ex);
-            csMessageBoxx.Show(ex.Message, "C.L.U.E.", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            csMessageBoxx.Show(ex.Message, MessageBoxIcon.Error);
             SendToWS(ex);
         }
 

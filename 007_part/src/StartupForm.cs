@@ -94,8 +94,6 @@ public sealed partial class StartupForm : ClipboardWatcherForm
                 {
                     AppState.MainWindow = new MainForm(this);
                 }
-                // Shown before the search: under Mono, text coloured before the window exists
-                // loses its colours.
                 AppState.MainWindow.TopMost = this.TopMost;
                 AppState.MainWindow.Show();
                 AppState.MainWindow.Activate();
