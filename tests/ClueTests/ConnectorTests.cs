@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using ClueLicenceClasses;
@@ -98,7 +99,12 @@ public class ConnectorTests
             Assert.Equal("other", back.ServerDictionaryPath);
             Assert.NotNull(rs.LastError);
         }
-        finally { l.Stop(); }
+        finally
+        {
+            l.Stop();
+            // The remembered redirect is process-wide; later tests of other servers must not get it.
+            typeof(RequestSender).GetField("g_LastReRequest", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
 
         // Nobody listens any more: no connection, no answer.
         Assert.Null(new RequestSender().Send_(new cRequest("2", cRequest.eTypeOfRequest.Validate), "127.0.0.1", 0, 500));
