@@ -296,6 +296,8 @@ public sealed partial class MainForm : Form {
         int index = SelectedRow();
         if (hint != string.Empty && index > -1 && panel2.Visible) {
             HintToolTip.Show(hint, panel2, options.ColumnWordWidth, (index + 1) * RowHeight());
+        } else {
+            HintToolTip.Hide(panel2);
         }
     }
 

@@ -92,7 +92,8 @@ public class ClueProgramTests : IDisposable
         return o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
     }
 
-    // The main window behind the gate, on the sample dictionaries, with room for a few rows.
+    // The main window behind the gate, on the sample dictionaries, with room for a few rows, in the
+    // corner away from the pointer, which would otherwise take the hint over.
     static MainForm OpenMain(string dictionary)
     {
         File.Delete(GB.ApplicationOptionsFile(false));
@@ -103,6 +104,8 @@ public class ClueProgramTests : IDisposable
         MainForm f = new MainForm();
         csMessageBoxx.FormClue = f;
         f.ClientSize = new Size(600, 150);
+        f.StartPosition = FormStartPosition.Manual;
+        f.Location = Point.Empty;
         f.Show();
         f.Clue2_Load();
         return f;
@@ -246,6 +249,8 @@ public class ClueProgramTests : IDisposable
             Call(f, "ProcessDialogKey", Keys.Tab);
             Assert.Equal("cat", Selected(f));
             Assert.Equal("n. gatto", f.HintToolTip.GetToolTip(F<Panel>(f, "panel2")));
+            Control tip = F<Control>(f.HintToolTip, "tooltip_window");
+            Assert.True(tip.Visible);
             Call(f, "ProcessDialogKey", Keys.Tab | Keys.Shift);
             Assert.Equal("book", Selected(f));
             Call(f, "SearchBox_KeyDown", f.SearchBox, new KeyEventArgs(Keys.Down));
@@ -262,9 +267,10 @@ public class ClueProgramTests : IDisposable
             Assert.Equal(EnIt[1 + rows], Selected(f));
             Assert.Equal(EnIt.Skip(2).Take(rows), Words(f));
 
-            // A text past the last headword lists nothing.
+            // A text past the last headword lists nothing, and the shown hint goes.
             Type(f, "zz");
             Assert.Empty(f.Suggestions);
+            Assert.False(tip.Visible);
         }
     }
 
