@@ -51,7 +51,9 @@ namespace ClueLicenceServerConnector
 				|| (DateTime.Now - g_Start).TotalSeconds >= MaxSecondsShown)
 			{
 				tCheck.Stop();
-				Close();
+				// Dispose, not Close: under Mono a modal dialog on the scanning thread disables
+				// this window, and a disabled form ignores Close.
+				Dispose();
 			}
 		}
 
