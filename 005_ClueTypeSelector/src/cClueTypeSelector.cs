@@ -51,12 +51,8 @@ namespace ClueTypeSelector
             {
                 this.tos = tos_;
             }
-            /// <summary>
-            /// The typ argument is never passed on: this overload always ends up with
-            /// PromptToChooseCustomerID.
-            /// </summary>
             public sClueStartParameter(string WindowsServiceServerIP_, cRequest.eTypeOfRequest typ)
-                : this(WindowsServiceServerIP_, null)
+                : this(WindowsServiceServerIP_, null, typ)
             {
             }
 

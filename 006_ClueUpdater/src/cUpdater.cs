@@ -921,11 +921,12 @@ namespace ClueUpdater
                             {
                                 if (MyLicensingInformation.IsFirstTime)
                                 {
-                                    return false;
+                                    _DownloadVocabolaryForMyOrder = false;
+                                    break;
                                 }
                                 else
                                 {
-                                    return _DownloadVocabolaryForMyOrder;
+                                    continue;
                                 }
                             }
 
@@ -1385,7 +1386,7 @@ namespace ClueUpdater
                     
                     if (Ask == false)
                     {
-                        _statusread = Translator.csMessageBoxx.Show("An update to the C.L.U.E. Application is available and has been downloaded.\n" + Translator.Translate.GetTrans("If you wish to restart the application now please click on 'Yes' else click on 'No'." + _ErrorMessage), "C.L.U.E.", _ErrorMessage == string.Empty ? MessageBoxButtons.OK : MessageBoxButtons.YesNo, _ErrorMessage == string.Empty ? MessageBoxIcon.Information : MessageBoxIcon.Question, true, "SkipCancel", true).Equals(DialogResult.Yes);
+                        _statusread = Translator.csMessageBoxx.Show("An update to the C.L.U.E. Application is available and has been downloaded.\n" + Translator.Translate.GetTrans("If you wish to restart the application now please click on 'Yes' else click on 'No'." + _ErrorMessage), "C.L.U.E.", MessageBoxButtons.YesNo, _ErrorMessage == string.Empty ? MessageBoxIcon.Information : MessageBoxIcon.Question, true, "SkipCancel", true).Equals(DialogResult.Yes);
                     }
 
                   
@@ -1889,7 +1890,7 @@ namespace ClueUpdater
 
                     if (!csOtherStuff.BlockInternet)
                     {
-                        _WebClient.DownloadFile("http://www.clue.it/" + _dwaad + File, Source);
+                        _WebClient.DownloadFile("https://www.clue.it/" + _dwaad + File, Source);
                     }
                     if (Decompressfiles)
                     {

@@ -57,7 +57,7 @@ namespace GlobalInterfaceLinker
                     if (NotifyIcon_ == null)
                     {
                         NotifyIcon_ = new NotifyIcon();
-                        if (System.Environment.OSVersion.Version.Major == 7)
+                        if (System.Environment.OSVersion.Version.Major == 5)
                         {
                             NotifyIcon_.Icon = global::GlobalInterfaceLinker.Properties.Resources.ClueLogoSmallXP;
                         }
@@ -84,11 +84,12 @@ namespace GlobalInterfaceLinker
                 {
                     if (CreateNotifyIcon())
                     {
-                        // On this framework, tray text over 63 characters throws
-                        // ArgumentException.
-                        NotifyIcon_.Text = StringToSay;
+                        // Tray text over 63 characters throws ArgumentException, so the tray
+                        // text is cut there; the balloon shows the whole message.
+                        NotifyIcon_.Text = StringToSay.Length > 63 ? StringToSay.Substring(0, 63) : StringToSay;
                         NotifyIcon_.Visible = true;
                         NotifyIcon_.ShowBalloonTip(SecondToShow * 1000, "Clue Software Ltd.", StringToSay, ToolTipIcon.Info);
+                        hideTimer.Tick -= new System.EventHandler(OnTimerTick);
                         hideTimer.Tick += new System.EventHandler(OnTimerTick);
                         // The hide timer runs two seconds past the balloon timeout; with
                         // SecondToShow at 7 the balloon asks for 7000 ms and the icon hides after

@@ -84,7 +84,8 @@ namespace Clue
 				
 				}
 			}
-			ea.Graphics.DrawString(F, ea.Font, new SolidBrush(foreColor), rectangle.Left+leftpos, rectangle.Top);
+			using (SolidBrush brush = new SolidBrush(foreColor))
+			ea.Graphics.DrawString(F, ea.Font, brush, rectangle.Left+leftpos, rectangle.Top);
 			
 				
 			}
@@ -95,11 +96,13 @@ namespace Clue
 				// selected, so the control text is drawn instead.
 				if(ea.Index!=-1)
 				{
-				ea.Graphics.DrawString(this.Items[ea.Index].ToString(), ea.Font, new SolidBrush(ea.ForeColor), rectangle.Left, rectangle.Top);
+				using (SolidBrush brush = new SolidBrush(ea.ForeColor))
+				ea.Graphics.DrawString(this.Items[ea.Index].ToString(), ea.Font, brush, rectangle.Left, rectangle.Top);
 				}
 				else
 				{
-				ea.Graphics.DrawString(this.Text, ea.Font, new SolidBrush(ea.ForeColor), rectangle.Left, rectangle.Top);
+				using (SolidBrush brush = new SolidBrush(ea.ForeColor))
+				ea.Graphics.DrawString(this.Text, ea.Font, brush, rectangle.Left, rectangle.Top);
 				}
 			}
 			

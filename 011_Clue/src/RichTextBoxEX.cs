@@ -475,7 +475,8 @@ namespace Clue
             int h = this.Text.IndexOf("autotooltip");
             if (h > -1)
             {
-              int K = 2;
+              // The value starts after the keyword and the one separator that follows it.
+              int K = "autotooltip".Length;
 
               string tmp1 = String.Empty;
 

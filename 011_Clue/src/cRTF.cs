@@ -42,7 +42,9 @@ namespace Clue
             _LastActualColor = color;
             _LastActualFont = font;
 
-            // Selection formatting must be set before AppendText so the appended text takes it.
+            // Selection formatting must be set before AppendText so the appended text takes it,
+            // at the end of the text, so that no earlier text the user selected takes it.
+            rtb.Select(rtb.TextLength, 0);
             rtb.SelectionFont = font;
             rtb.SelectionColor = color;
 

@@ -54,14 +54,14 @@ namespace Clue
 
             // A folder that already ends in a backslash is joined directly. Otherwise a backslash
             // is inserted, e.g. "C:\Dic" + "x.dv" gives "C:\Dic\x.dv". An empty folder gives
-            // "\x.dv".
+            // the bare file name.
             if (DictionaryPathWitohutFileName!=string.Empty) 
                 if (DictionaryPathWitohutFileName[DictionaryPathWitohutFileName.Length - 1] == '\\')
                 { path = DictionaryPathWitohutFileName + DictFileName; }
            
             if (path == string.Empty)
             {
-                path = DictionaryPathWitohutFileName + "\\" + DictFileName;
+                path = DictionaryPathWitohutFileName == string.Empty ? DictFileName : DictionaryPathWitohutFileName + "\\" + DictFileName;
             }
 
       		GB.WriteDebug("DictionaryPathWitohutFileName " + path);

@@ -100,6 +100,7 @@ namespace Clue
                     if (nlines < 1)
                     {
                         // With no text, the form keeps its designer size and position.
+                        g.Dispose();
                         return;
                     }
 
@@ -162,6 +163,7 @@ namespace Clue
                             this.Width = this.Width + 200;
                             // The recursive call does the centring for the new width, so this
                             // frame stops here.
+                            if (g != null) g.Dispose();
                             RepositionForm();
                             return;
 
@@ -173,10 +175,9 @@ namespace Clue
 
 
 
-                    // Centres using the screen's full bounds, offset from the working area's
-                    // origin.
-                    this.Top = s.WorkingArea.Top + (s.Bounds.Height - this.Height) / 2;
-                    this.Left = s.WorkingArea.Left + (s.Bounds.Width - this.Width) / 2;
+                    // Centres in the working area.
+                    this.Top = s.WorkingArea.Top + (s.WorkingArea.Height - this.Height) / 2;
+                    this.Left = s.WorkingArea.Left + (s.WorkingArea.Width - this.Width) / 2;
 
 
                 

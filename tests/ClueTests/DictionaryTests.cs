@@ -109,6 +109,10 @@ public class DictionaryTests
         Assert.False(r.AllRight);
         Assert.Equal(cSearchDictionary.eErrorType.DictionaryNotFound, r.ErrorType);
         Assert.Null(r.Dictionary);
+
+        // With no folder, the desktop program looks in its own folder.
+        r = new cSearchDictionary().LoadDict(0, "dict_xxyy", string.Empty, "", true);
+        Assert.Contains("File=" + Path.GetDirectoryName(Application.ExecutablePath) + "\\dict_xxyy.", r.Error);
     }
 
     [Fact]
@@ -223,6 +227,39 @@ public class DictionaryTests
         {
             if (GB.GlobFWL != null) GB.GlobFWL.Close();
             File.Delete(GB.ApplicationOptionsFile(false));
+        }
+    }
+
+    // Appended text takes the given style, and text the user selected before keeps its own.
+    [Fact]
+    public void AddText_StylesOnlyTheAppendedText()
+    {
+        GB.ProgramOptions po = SampleOptions();
+        RichTextBoxEX box = new RichTextBoxEX();
+        IntPtr h = box.Handle;
+        cRTF rtf = new cRTF(po);
+        rtf.AddText(ref box, "old ", Color.Blue, po.Fonts, false);
+        box.Select(0, 3);
+        rtf.AddText(ref box, "new", Color.Red, po.Fonts, false);
+        Assert.Equal(Color.Blue.ToArgb(), ColourOf(box, "old"));
+        Assert.Equal(Color.Red.ToArgb(), ColourOf(box, "new"));
+    }
+
+    // A click on the autotooltip keyword puts the value that follows it into the delay box.
+    [Fact]
+    public void AutoToolTipKeyword_ClickWritesTheValueAfterIt()
+    {
+        GB.TheProgramOption = SampleOptions();
+        using (Form f = new Form())
+        {
+            TextBox delay = new TextBox { Name = "txtAutoToolTipDelay" };
+            RichTextBoxEX box = new RichTextBoxEX { Text = "autotooltip 500 ms" };
+            f.Controls.Add(delay);
+            f.Controls.Add(box);
+            f.Show();
+            box.Select(0, "autotooltip".Length);
+            typeof(Control).GetMethod("OnMouseUp", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+            Assert.Equal("500", delay.Text);
         }
     }
 

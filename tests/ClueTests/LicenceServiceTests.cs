@@ -121,6 +121,22 @@ public class LicenceServiceTests
         finally { Stop(svc); }
     }
 
+    // Nothing answers: the user declines the workgroup search, and the forced server is not found.
+    [Fact]
+    public void ScanForAForcedServerThatIsNotThereFindsNothing()
+    {
+        csOtherStuff.NetworkServerPort = 18472;
+        using (System.Windows.Forms.Timer t = new System.Windows.Forms.Timer())
+        {
+            t.Interval = 200;
+            t.Tick += delegate { foreach (Form f in Application.OpenForms.Cast<Form>().ToArray()) f.DialogResult = DialogResult.No; };
+            t.Start();
+            cScanner.HostInfo h = new cScanner().Scan("localhost", string.Empty, csOtherStuff.NetworkServerPort);
+            Assert.Equal(0, h.Setted);
+            Assert.Null(h.Name);
+        }
+    }
+
     [Fact]
     public void LicenceRequestsGetNoAnswerAndGrantNothing()
     {

@@ -77,6 +77,52 @@ public class UpdaterTests
         Directory.Delete(dir, true);
     }
 
+    // The check of the ordered dictionaries that downloads nothing: behind the licence, with an
+    // order of two, the first present and the second missing, the check reports one to download.
+    [Fact]
+    public void CheckOnly_LooksAtEveryOrderedDictionary()
+    {
+        string dir = NewTempDir();
+        File.WriteAllText(Path.Combine(dir, "dict_enit.env0"), "");
+        File.WriteAllText(Path.Combine(dir, "dict_enit.dsl0"), "");
+        var li = new cLicensingInformation(cLicensingInformation.eMode.TakeFromMyOwnDictionaryPath, string.Empty);
+        li.IsFirstTime = false;
+        li.Idiummed = true;
+        li.Order = new cOrder { CustomerName = "Tester", Count_ = 1, Details = new[] {
+            new cOrderDetail { BoughtDictionary = "dict_enit", Version_ = 700 },
+            new cOrderDetail { BoughtDictionary = "dict_iten", Version_ = 700 } } };
+        li.SaveThis(li);
+        try
+        {
+            Assert.True(new cUpdater(cLicensingInformation.eMode.TakeFromMyOwnDictionaryPath).DownloadVocabolaryForMyOrder(dir, true));
+        }
+        finally
+        {
+            li.DeleteThis(true);
+            Directory.Delete(dir, true);
+            RemoveTrayIcon();
+        }
+    }
+
+    // The tray notification takes a message longer than the tray text can hold.
+    [Fact]
+    public void Say_LongMessage_IsShown()
+    {
+        GlobalInterfaceLinker.csGlobalInterfaceLinker.ShowTheMessage = true;
+        GlobalInterfaceLinker.csGlobalInterfaceLinker.Say(new string('x', 64), true);
+        Assert.True(GlobalInterfaceLinker.csGlobalInterfaceLinker.NotifyIcon_.Visible);
+        RemoveTrayIcon();
+    }
+
+    // Mono keeps the tray icon in a window of its own, which the other tests' dialog handlers
+    // must not meet.
+    static void RemoveTrayIcon()
+    {
+        if (GlobalInterfaceLinker.csGlobalInterfaceLinker.NotifyIcon_ == null) return;
+        GlobalInterfaceLinker.csGlobalInterfaceLinker.NotifyIcon_.Dispose();
+        GlobalInterfaceLinker.csGlobalInterfaceLinker.NotifyIcon_ = null;
+    }
+
     [Fact]
     public void TypeOfStart_ReadFromFirstLine_MissingOrUnknownIsOwnDictionaryPath()
     {

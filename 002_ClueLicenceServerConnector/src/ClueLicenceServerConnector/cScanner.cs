@@ -127,7 +127,7 @@ namespace ClueLicenceServerConnector
                 catch
                 { }
             }
-            g_Iterator++;
+            System.Threading.Interlocked.Increment(ref g_Iterator);
         }
 		#endregion
 
@@ -150,7 +150,7 @@ namespace ClueLicenceServerConnector
 
 			if(ForcedServer!=null && ForcedServer!=string.Empty)
 			{
-				if(n.Name.Equals(ForcedServer,StringComparison.OrdinalIgnoreCase))
+				if(ForcedServer.Equals(n.Name,StringComparison.OrdinalIgnoreCase))
 				{
 					return n;
 				}
