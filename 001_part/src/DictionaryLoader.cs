@@ -92,12 +92,14 @@ public static partial class DictionaryLoader {
     /// </summary>
     private static bool LoadVocabulary(string dictionaryName, bool retryWithDefault) {
         bool canLoad = true;
+        bool alreadyLoaded = false;
         MainForm mainForm = csMessageBoxx.FormClue as MainForm;
         try {
             if (mainForm != null && mainForm.Dictionary != null) {
                 // By default a name equal to the loaded dictionary is not reloaded. Server mode
                 // overrides this below.
-                canLoad = !dictionaryName.Equals(mainForm.Dictionary.DictionaryName, StringComparison.OrdinalIgnoreCase);
+                alreadyLoaded = dictionaryName.Equals(mainForm.Dictionary.DictionaryName, StringComparison.OrdinalIgnoreCase);
+                canLoad = !alreadyLoaded;
             }
         } catch {
             canLoad = true;
@@ -113,6 +115,7 @@ public static partial class DictionaryLoader {
             // floating dictionaries.
             if (GB.TheProgramOption.AppTypeOfStart == GB.eTypeOfStart.Server) {
                 canLoad = false;
+                alreadyLoaded = false;
                 if (GB.TheProgramOption.Request == null) {
                     // A request is sent only when none exists yet.
                     mainForm.SendRequest(cRequest.eTypeOfRequest.DictionaryRequest, dictionaryName);
@@ -191,8 +194,9 @@ public static partial class DictionaryLoader {
                 }
                 // When no other dictionary has its file, the user picks one. The result is false
                 // either way.
-                DictionaryPickerForm picker = new DictionaryPickerForm(string.Empty);
-                picker.ShowDialog();
+                using (DictionaryPickerForm picker = new DictionaryPickerForm(string.Empty)) {
+                    picker.ShowDialog();
+                }
                 return false;
             }
             canLoad = result.AllRight;
@@ -225,7 +229,8 @@ public static partial class DictionaryLoader {
             }
         }
         // The retry uses an empty name and has retrying switched off, so it recurses at most once.
-        if (!canLoad && retryWithDefault) {
+        // A dictionary that is already loaded needs no retry.
+        if (!canLoad && !alreadyLoaded && retryWithDefault) {
             return ValidateVocabulary(string.Empty, false);
         }
         return canLoad;

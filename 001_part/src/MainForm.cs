@@ -101,8 +101,8 @@ public sealed partial class MainForm : Form {
 
     /// <summary>
     /// Tab and Ctrl+Tab or Shift+Tab never move focus between controls. Focus stays in SearchBox
-    /// and only the selection steps. Returning false stops the default focus navigation from
-    /// running as well.
+    /// and only the selection steps. Returning true marks the key as handled, so neither the
+    /// default focus navigation nor SearchBox gets it.
     /// </summary>
     protected override bool ProcessDialogKey(Keys keys) {
         bool isTab = keys == Keys.Tab;
@@ -112,14 +112,14 @@ public sealed partial class MainForm : Form {
             tabNavigation = true;
             MoveSelection(FocusDirection.Backward);
             UpdateHint();
-            return false;
+            return true;
         }
         if (isTab) {
             SearchBox.Focus();
             tabNavigation = true;
             MoveSelection(FocusDirection.Forward);
             UpdateHint();
-            return false;
+            return true;
         }
         return base.ProcessDialogKey(keys);
     }

@@ -108,6 +108,7 @@ namespace ClueLicenceService
                     }
                     catch (Exception ExIn)
                     {
+                        ex = ExIn;
                         try { installer.Rollback(state); }
                         catch (Exception ExIns) { ex = ExIns; }
                     }

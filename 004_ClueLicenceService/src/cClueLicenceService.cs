@@ -153,7 +153,8 @@ namespace ClueLicenceService
             
             try
             {
-                MY.Abort();
+                if (TimerWaitForWindowsLoading != null) TimerWaitForWindowsLoading.Stop();
+                if (MY != null) MY.Abort();
             }
             catch (Exception Ex) { Write_(Ex.Message); }
         }

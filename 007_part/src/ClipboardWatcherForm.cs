@@ -102,7 +102,7 @@ public partial class ClipboardWatcherForm : System.Windows.Forms.Form
         if (disposing)
         {
             ChangeClipboardChain(this.Handle, _DrawContenteChain);
-            base.Dispose(disposing);
         }
+        base.Dispose(disposing);
     }
 }

@@ -282,8 +282,9 @@ namespace ClueOptions
             {
                 lbFontStyles.Items.Clear();
                 lbFontStyles.Items.AddRange(FontStylesText_);
-                // Tries to keep the previous row selected when moving to another family.
-                lbFontStyles.SelectedIndex = LastSelectedIndex_;
+                // Tries to keep the previous row selected when moving to another family; a family
+                // with fewer rows gets its first one.
+                lbFontStyles.SelectedIndex = LastSelectedIndex_ < lbFontStyles.Items.Count ? LastSelectedIndex_ : 0;
             }
         }
         System.Windows.Forms.Timer timerCheckFonts = new System.Windows.Forms.Timer();
@@ -354,7 +355,7 @@ namespace ClueOptions
         }
         private void lbFonts_SelectedIndexChanged(object sender, EventArgs e)
         {
-            LoadFontStyles(lbFonts.Font.FontFamily);
+            LoadFontStyles(lbFonts.SelectedIndex < 0 ? lbFonts.Font.FontFamily : ((Info)lbFonts.SelectedItem)._font.FontFamily);
             UpdateFontExample();
         }
         void LoadLanguages()
@@ -682,8 +683,7 @@ namespace ClueOptions
                     if ((DateTime.Now - StartKeyDowns).TotalSeconds >= 2)
                     { KeyDowns = ""; }
                     StartKeyDowns = DateTime.Now;
-                    // Letter keys give their upper-case code, and IndexOf is case-sensitive and
-                    // culture-aware.
+                    // Letter keys give their upper-case code, so the prefix is matched ignoring case.
                     char c = (char)e.KeyValue;
                     if (char.IsLetter(c))
                     {
@@ -697,7 +697,7 @@ namespace ClueOptions
                         try
                         {
                             // With no match, FindIndex returns -1, which clears the selection.
-                            lbFonts.SelectedIndex = Array.FindIndex(FontList, (elem) => { return elem._item.IndexOf(KeyDowns) == 0; });
+                            lbFonts.SelectedIndex = Array.FindIndex(FontList, (elem) => { return elem._item.StartsWith(KeyDowns, StringComparison.OrdinalIgnoreCase); });
 
                         }
                         catch { }

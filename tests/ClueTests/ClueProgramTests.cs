@@ -285,6 +285,21 @@ public class ClueProgramTests : IDisposable
             Assert.Equal(new[] { "dict_enen", "dict_enit", "dict_iten", "dict_itit" }, items.Select(i => i.Value));
             Assert.Equal("dict_enit", ((cListBoxItemArray)f.DictionaryBox.SelectedItem).Value);
 
+            // Loading the current dictionary again, as the start does, keeps it and opens no picker.
+            int pickers = 0;
+            using (System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer())
+            {
+                timer.Interval = 200;
+                timer.Tick += delegate
+                {
+                    foreach (DictionaryPickerForm p in Application.OpenForms.OfType<DictionaryPickerForm>().ToArray()) { pickers++; p.Close(); }
+                };
+                timer.Start();
+                DictionaryLoader.ValidateVocabulary(true);
+            }
+            Assert.Equal(0, pickers);
+            Assert.Equal("dict_enit", f.Dictionary.DictionaryName);
+
             f.DictionaryBox.SelectedIndex = 2;
             Assert.Equal("dict_iten", f.Dictionary.DictionaryName);
             Assert.Equal("cane", Words(f)[0]);
