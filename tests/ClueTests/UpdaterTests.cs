@@ -115,10 +115,11 @@ public class UpdaterTests
     }
 
     // Mono keeps the tray icon in a window of its own, which the other tests' dialog handlers
-    // must not meet.
+    // must not meet; the icon's hide timer goes with it.
     static void RemoveTrayIcon()
     {
         if (GlobalInterfaceLinker.csGlobalInterfaceLinker.NotifyIcon_ == null) return;
+        ((System.Windows.Forms.Timer)typeof(GlobalInterfaceLinker.csGlobalInterfaceLinker).GetField("hideTimer", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).GetValue(null)).Enabled = false;
         GlobalInterfaceLinker.csGlobalInterfaceLinker.NotifyIcon_.Dispose();
         GlobalInterfaceLinker.csGlobalInterfaceLinker.NotifyIcon_ = null;
     }
