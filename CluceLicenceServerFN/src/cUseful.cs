@@ -11,14 +11,14 @@ namespace CluceLicenceServerFN
 
         public static eMode Mode_ = eMode.File;
         static bool DebugFileExists=false;
-        static bool b9Checked = false;
+        static bool DebugFileChecked = false;
         static bool DebugFileExists_Work()
         {
             // The file's existence is checked once per process and cached, so creating or deleting
             // it later has no effect until restart.
-            if (b9Checked == false)
+            if (DebugFileChecked == false)
             {
-                b9Checked = true;
+                DebugFileChecked = true;
                 DebugFileExists=System.IO.File.Exists(csSpecialF.ClueLicenceService_LOG_File);
             }
             return DebugFileExists;
@@ -84,7 +84,7 @@ namespace CluceLicenceServerFN
             try
             {
                 // Each entry is prefixed with the local time and a separator.
-                string ss = DateTime.Now.ToString() + csSpecialF.ss2 + s;
+                string ss = DateTime.Now.ToString() + csSpecialF.LogSeparator + s;
                 
                 switch (Mode_)
                 {

@@ -9,13 +9,13 @@ public class BaseForm : Form {
     /// non-topmost, so a form can be built before the options are ready.
     /// </summary>
     public BaseForm() {
-        bool n = false;
+        bool bTopMost = false;
         try {
-            n = GB.TheProgramOption.TopMost;
+            bTopMost = GB.TheProgramOption.TopMost;
         } catch {
-            n = false;
+            bTopMost = false;
         }
-        if (n) {
+        if (bTopMost) {
             TopMost = true;
         }
     }

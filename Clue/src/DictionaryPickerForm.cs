@@ -38,12 +38,11 @@ public sealed class DictionaryPickerForm : BaseForm {
     private void FillList() {
         DictionaryList.Items.Clear();
         AddDictionaryItems();
-        string selectedName = initialSelection;
         int index = -1;
         try {
             // Find returns an empty array when nothing matches, so indexing [0] throws. That case
             // is treated as "no selection".
-            index = DictionaryList.Items.Find(selectedName, true)[0].Index;
+            index = DictionaryList.Items.Find(initialSelection, true)[0].Index;
         } catch {
             index = -1;
         }

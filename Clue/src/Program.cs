@@ -47,7 +47,7 @@ static class StartupProgram
         bool bNetworkPort = false;
         bool bClear = false;
         bool bWithBar = false;
-        bool bTest = false;
+        bool bOptions = false;
         bool bResetOptions = false;
         bool bActivationCode = false;
         bool bVerbose = false;
@@ -56,7 +56,6 @@ static class StartupProgram
         bool bHideInfoIfClient_IsSetted = false;
         bool bHideInfoIfClient = true;
         bool bSavePreferredServer = false;
-        Translator.csOtherStuff.eProxy_UI eProxy = csOtherStuff.eProxy_UI.I_dont_know;
 
         Application.EnableVisualStyles();
         Application.SetCompatibleTextRenderingDefault(false);
@@ -84,7 +83,7 @@ static class StartupProgram
         bClear = csOtherStuff.ThereIsThisParam(strli, TheClueProgramCommands.Clear);
         bWithBar = csOtherStuff.ThereIsThisParam(strli, TheClueProgramCommands.WithBar);
 
-        bTest = csOtherStuff.ThereIsThisParam(strli, TheClueProgramCommands.Options);
+        bOptions = csOtherStuff.ThereIsThisParam(strli, TheClueProgramCommands.Options);
         bResetOptions = csOtherStuff.ThereIsThisParam(strli, StringLookup.Get(38972431));
 
         bVerbose = csOtherStuff.ThereIsThisParam(strli, StringLookup.Get(38972440));
@@ -109,8 +108,7 @@ static class StartupProgram
 
         if (csOtherStuff.ThereIsThisParam(strli, TheClueProgramCommands.ProxyUI))
         {
-            eProxy = csOtherStuff.HumanString_ToeProxy_UI(csOtherStuff.GetThisParamValue(strli, TheClueProgramCommands.ProxyUI, true));
-            csOtherStuff.Proxy_UI = eProxy;
+            csOtherStuff.Proxy_UI = csOtherStuff.HumanString_ToeProxy_UI(csOtherStuff.GetThisParamValue(strli, TheClueProgramCommands.ProxyUI, true));
         }
 
 
@@ -247,15 +245,15 @@ static class StartupProgram
         // the options is used.
         if (bSomePatch(bNetwork ? sAlsoName : Clue.GB.TheProgramOption.WindowsServiceServerIP))
         {
-            if (bTest || bResetOptions)
+            if (bOptions || bResetOptions)
             {
                 // Options mode wins when both switches are given; a reset only deletes the options
                 // file and never opens the main window.
-                if (bTest)
+                if (bOptions)
                 {
-                    using (OptionsForm fActivationCode = new OptionsForm())
+                    using (OptionsForm fOptions = new OptionsForm())
                     {
-                        fActivationCode.ShowDialog();
+                        fOptions.ShowDialog();
                     }
                 }
                 else if (bResetOptions)
@@ -473,18 +471,18 @@ static class StartupProgram
                     {
                         string strClueIntallationExecutablePath = Path.GetDirectoryName(Application.ExecutablePath);
 
-                        csTypeOfStart.TypeOfStart mofTypeOfStart1 = csTypeOfStart.GetTypeOfStart(string.Empty);
-                        // -1 stands for "no product" when the type is neither trial_database nor
+                        csTypeOfStart.TypeOfStart eStartType = csTypeOfStart.GetTypeOfStart(string.Empty);
+                        // NotSetted stands for "no product" when the type is neither trial_database nor
                         // clue_node.
-                        cGlobalInf.InstallationProduct of1Clue = ((cGlobalInf.InstallationProduct)(-1));
+                        cGlobalInf.InstallationProduct eProduct = cGlobalInf.InstallationProduct.NotSetted;
 
-                        if (mofTypeOfStart1 == csTypeOfStart.TypeOfStart.trial_database)
-                            of1Clue = cGlobalInf.InstallationProduct.Clue_Demo;
-                        else if (mofTypeOfStart1 == csTypeOfStart.TypeOfStart.clue_node)
-                            of1Clue = cGlobalInf.InstallationProduct.Clue_FullDb;
+                        if (eStartType == csTypeOfStart.TypeOfStart.trial_database)
+                            eProduct = cGlobalInf.InstallationProduct.Clue_Demo;
+                        else if (eStartType == csTypeOfStart.TypeOfStart.clue_node)
+                            eProduct = cGlobalInf.InstallationProduct.Clue_FullDb;
 
                         bool bStartMenu = true;
-                        csfFinish w = new csfFinish(true, of1Clue, false);
+                        csfFinish oFinish = new csfFinish(true, eProduct, false);
 
                         if (csOtherStuff.ThereIsThisParam(strli, TheClueProgramCommands.WithStartMenu)
                             && csOtherStuff.GetThisParamValue_ToBoolNegative(strli, TheClueProgramCommands.WithStartMenu, true) == false)
@@ -492,14 +490,14 @@ static class StartupProgram
                             bStartMenu = false;
                         }
 
-                        // The Start Menu entry always uses Clue_FullDb, whichever product of1Clue
+                        // The Start Menu entry always uses Clue_FullDb, whichever product eProduct
                         // is.
                         if (bStartMenu)
-                            w.CreateStartMenu(cGlobalInf.InstallationProduct.Clue_FullDb, strClueIntallationExecutablePath);
+                            oFinish.CreateStartMenu(cGlobalInf.InstallationProduct.Clue_FullDb, strClueIntallationExecutablePath);
 
                         if (csOtherStuff.ThereIsThisParam(strli, TheClueProgramCommands.WithDesktopShortcut)
                             && csOtherStuff.GetThisParamValue_ToBoolNegative(strli, TheClueProgramCommands.WithDesktopShortcut, true))
-                            w.CreateDesktopShortcut();
+                            oFinish.CreateDesktopShortcut();
 
                         csOtherStuff.MSIClueInstallationPath = Application.ExecutablePath;
                     }

@@ -9,7 +9,7 @@ public partial class ClipboardWatcherForm : System.Windows.Forms.Form
     #region ----------- Class Data ------------
 
     #region --- Private Data ---
-    IntPtr _DrawContenteChain;  // The next clipboard viewer in the chain
+    IntPtr _NextViewer;  // The next clipboard viewer in the chain
 
     // Delegate that gets invoked when 
     // we process the WM_DRAWCLIPBOARD message:
@@ -60,7 +60,7 @@ public partial class ClipboardWatcherForm : System.Windows.Forms.Form
 
     public ClipboardWatcherForm()
     {
-        _DrawContenteChain = SetClipboardViewer(this.Handle);
+        _NextViewer = SetClipboardViewer(this.Handle);
     }
 
     public void SetClipboardHandler(ClipboardMessageHandler handler)
@@ -81,16 +81,16 @@ public partial class ClipboardWatcherForm : System.Windows.Forms.Form
                     handler(m);
                 }
                 // Pass the message on to the next viewer in the chain.
-                SendMessage(_DrawContenteChain, m.Msg, m.WParam, m.LParam);
+                SendMessage(_NextViewer, m.Msg, m.WParam, m.LParam);
                 break;
             case 0x030D: // WM_CHANGECBCHAIN
-                if (m.WParam == _DrawContenteChain)
+                if (m.WParam == _NextViewer)
                 {
-                    _DrawContenteChain = m.LParam;
+                    _NextViewer = m.LParam;
                 }
                 else
                 {
-                    SendMessage(_DrawContenteChain, m.Msg, m.WParam, m.LParam);
+                    SendMessage(_NextViewer, m.Msg, m.WParam, m.LParam);
                 }
                 break;
         }
@@ -101,7 +101,7 @@ public partial class ClipboardWatcherForm : System.Windows.Forms.Form
     {
         if (disposing)
         {
-            ChangeClipboardChain(this.Handle, _DrawContenteChain);
+            ChangeClipboardChain(this.Handle, _NextViewer);
         }
         base.Dispose(disposing);
     }

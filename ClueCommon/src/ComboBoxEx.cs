@@ -24,56 +24,55 @@ namespace Clue
 			ea.DrawBackground();
 			ea.DrawFocusRectangle();
 		
-		cListBoxItemArray oiCert ;
+		cListBoxItemArray item ;
 			Rectangle rectangle=ea.Bounds;
 			try
 			{
-				oiCert=(cListBoxItemArray) this.Items[ea.Index];
+				item=(cListBoxItemArray) this.Items[ea.Index];
 		
 
 			string suffix=string.Empty;
-			string F=oiCert.Description;
+			string text=item.Description;
 			
-			if (oiCert.version!=string.Empty)
+			if (item.version!=string.Empty)
 			{
-				suffix=suffix +" - " + oiCert.version;
+				suffix=suffix +" - " + item.version;
 
 			}
 
 
 
-			if (oiCert.UseCountInDescription)
+			if (item.UseCountInDescription)
 			{
-				if (oiCert.IsOffLine)
+				if (item.IsOffLine)
 				{
 				suffix=suffix +" (" + Translator.Translate.GetTrans("Solo OffLine")+')';
 				}
 				else
-				if (!oiCert.IsFloating)
+				if (!item.IsFloating)
 				{
-				    suffix=suffix +" (" + oiCert.Count.ToString()+')';
+				    suffix=suffix +" (" + item.Count.ToString()+')';
 				}
 
 			}
 
-			F=F+suffix;
+			text=text+suffix;
 
 				bool changecolor=false;
-				int leftpos=0;
 
 			Color foreColor=ea.ForeColor;
 			
-			if (oiCert.IsOffLine)
+			if (item.IsOffLine)
 			{
 				changecolor=true;
 			}
 			
-				if (oiCert.Count<1)
+				if (item.Count<1)
 				{
 					changecolor=true;
 				}
 
-			if (oiCert.UseCountInDescription)
+			if (item.UseCountInDescription)
 			{
 				if (changecolor) 
 				{
@@ -85,7 +84,7 @@ namespace Clue
 				}
 			}
 			using (SolidBrush brush = new SolidBrush(foreColor))
-			ea.Graphics.DrawString(F, ea.Font, brush, rectangle.Left+leftpos, rectangle.Top);
+			ea.Graphics.DrawString(text, ea.Font, brush, rectangle.Left, rectangle.Top);
 			
 				
 			}

@@ -235,8 +235,7 @@ namespace Clue
       // result is Select(4, 3) and the word "cat".
       word = tmp2 + tmp1;
 
-      int WLen = word.Length;
-      this.Select(SelStart + 1, WLen);
+      this.Select(SelStart + 1, word.Length);
 
       return word;
     }
@@ -528,7 +527,7 @@ namespace Clue
                 try
                 {
 
-                  GB.DoQuickCopy(ref this.toolTip1, UserWord, (IWin32Window)this, this.PointToClient(MousePosition).X,
+                  GB.DoQuickCopy(ref this.toolTip1, UserWord, this, this.PointToClient(MousePosition).X,
                                  this.PointToClient(MousePosition).Y);
 
                 }

@@ -17,7 +17,7 @@ namespace Clue
         public cRTF(GB.ProgramOptions o)
         {
             _originalFont = o.Fonts;
-            _LastActualFont = o.Fonts; ;
+            _LastActualFont = o.Fonts;
             _originalcolor = o.ProgramColors.D;
             _LastActualColor = o.ProgramColors.D;                                    
               

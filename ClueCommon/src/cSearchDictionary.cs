@@ -79,8 +79,8 @@ namespace Clue
 
       		GB.WriteDebug("Dictionary path to Set " + Path.GetDirectoryName(path));
 
-            string ErrorAti=string.Empty;
-            if (!_dictionary.SetDictionary(Path.GetFileName(path), ref ErrorAti))
+            string ErrorData=string.Empty;
+            if (!_dictionary.SetDictionary(Path.GetFileName(path), ref ErrorData))
             {
                 r.Error = "Error accessing dictionary (" + _dictionary.ErrorText + ") File=" + path + ".";	// Error in dictionary setup.
                 r.ErrorType = eErrorType.DictionaryNotFound;
@@ -91,11 +91,9 @@ namespace Clue
             }
             else
             {
-                int Version=_dictionary.DictVersion;
-
                 r.Dictionary=_dictionary;
                 // Produces text such as "Ver. 3", or "Ver. 3 - Utf-8" for UTF-8 dictionaries.
-                r.Version = "Ver. " + Version.ToString();
+                r.Version = "Ver. " + _dictionary.DictVersion.ToString();
                 r.AllRight = true;
                 if (_dictionary.isUTF8())
                 {r.Version = r.Version +" - Utf-8";}
@@ -105,7 +103,7 @@ namespace Clue
 
             }
 
-            GB.WriteDebug("ERROR DATA" + Environment.NewLine + ErrorAti);
+            GB.WriteDebug("ERROR DATA" + Environment.NewLine + ErrorData);
             		
 
             GB.WriteDebug("END LOAD DICTIONARY");

@@ -9,7 +9,7 @@ namespace Clue
     /// </summary>
     public class cVocabolary
     {
-        private const int MaxDictionaryType = 4;
+        private const int DictionaryCodeLength = 4;
         private cListBoxItemArray[] _Vocabolaries;
 
         private GB.ProgramOptions po = GB.TheProgramOption;
@@ -53,14 +53,14 @@ namespace Clue
             string res = string.Empty;
             if (d != null)
             {
-                if (d.Length >= MaxDictionaryType)
+                if (d.Length >= DictionaryCodeLength)
                 {
                     res = System.IO.Path.GetFileNameWithoutExtension(d);
                     res = res.Replace("MABS-", string.Empty);
 
-                    if (res.Length >= MaxDictionaryType)
+                    if (res.Length >= DictionaryCodeLength)
                     {
-                        res = res.Substring(0, MaxDictionaryType);
+                        res = res.Substring(0, DictionaryCodeLength);
                     }
 
 
@@ -78,13 +78,13 @@ namespace Clue
             string res = string.Empty;
             if (d != null)
             {
-                if (d.Length >= MaxDictionaryType)
+                if (d.Length >= DictionaryCodeLength)
                 {
                     res = d.Replace("MABS-", string.Empty);
 
-                    if (res.Length >= MaxDictionaryType)
+                    if (res.Length >= DictionaryCodeLength)
                     {
-                        res = res.Substring(0, MaxDictionaryType);
+                        res = res.Substring(0, DictionaryCodeLength);
                     }
 
 

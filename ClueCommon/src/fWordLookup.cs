@@ -14,7 +14,7 @@ namespace Clue
     public class fWordLookup : Form
     {
         private bool _LoadCompleted;
-        private string _SearcheDword = string.Empty;
+        private string _SearchedWord = string.Empty;
         private string _FindedWord = string.Empty;
         private string _DictionaryName = string.Empty;
 
@@ -24,7 +24,7 @@ namespace Clue
             if (GB.TheProgramOption.TopMost) { TopMost = true; }
 
             this.InitializeComponent();
-            _SearcheDword = SearchedWord_;
+            _SearchedWord = SearchedWord_;
             _FindedWord = FindedWord_;
             _DictionaryName = DictionaryName;
 
@@ -38,7 +38,7 @@ namespace Clue
 
 
         // Funzioni gestite da questa form
-        private void Form1_KeyDown(object sender, KeyEventArgs e)
+        private void fWordLookup_KeyDown(object sender, KeyEventArgs e)
         {
 
             // Abilitando keypreview prima inceveva queste chiamate
@@ -68,9 +68,9 @@ namespace Clue
             // Resize to the correct size
             System.Windows.Forms.Application.DoEvents();
             System.Drawing.Graphics g=null;
-            double mylinelenght;
-            float nlines, maxHeight;
-            float tworder = 0;
+            double wrappedRowCount;
+            float nlines;
+            float lineHeight = 0;
             int myheight = 0;
             SizeF tSizeF;
             tSizeF=default (SizeF);
@@ -93,7 +93,7 @@ namespace Clue
 
                 if (!usedefault)
                 {
-                    mylinelenght = 0;
+                    wrappedRowCount = 0;
                     // Calculate the number of lines
                     nlines = richTextBox1.Lines.Length;
 
@@ -114,7 +114,7 @@ namespace Clue
                         if (richTextBox1.Lines[count]!=string.Empty)
                         {
                         tSizeF = g.MeasureString(richTextBox1.Lines[count], richTextBox1.Font);
-                         tworder = Math.Max(tworder, tSizeF.Height);
+                         lineHeight = Math.Max(lineHeight, tSizeF.Height);
 
 
 
@@ -124,11 +124,11 @@ namespace Clue
                             // Each line adds its wrapped row count. For example, 450 px of text in
                             // a 200 px box gives ceil(2.25)=3 rows. Height is total rows times the
                             // tallest measured line.
-                            mylinelenght += Math.Ceiling(numberoflines);
+                            wrappedRowCount += Math.Ceiling(numberoflines);
                         }
                     }
 
-                    myheight = Convert.ToInt32(mylinelenght * tworder);
+                    myheight = Convert.ToInt32(wrappedRowCount * lineHeight);
                 }
 
                     // Adds 80+26 pixels for space outside the text rows.
@@ -193,17 +193,17 @@ namespace Clue
         private void btnPrevWord_Click(object Sender, EventArgs e)
         {
             // Allows up to 10 retries to move to the adjacent word, stopping at the first success.
-            int secsecdch = 10;
+            int retriesLeft = 10;
             string tmpword = _FindedWord;
 
-            while (!richTextBox1.ShowLookupForMoveWord(ref tmpword, RichTextBoxEX.SearchDirection.Backward) && secsecdch > 0) { secsecdch--; }
+            while (!richTextBox1.ShowLookupForMoveWord(ref tmpword, RichTextBoxEX.SearchDirection.Backward) && retriesLeft > 0) { retriesLeft--; }
         }
 
         private void btnNextWord_Click(object sender, System.EventArgs e)
         {
-            int secsecdch = 10;
+            int retriesLeft = 10;
             string tmpword = _FindedWord;
-        while (!richTextBox1.ShowLookupForMoveWord(ref tmpword,RichTextBoxEX.SearchDirection.Forward,_DictionaryName ) && secsecdch > 0) { secsecdch--; }
+        while (!richTextBox1.ShowLookupForMoveWord(ref tmpword,RichTextBoxEX.SearchDirection.Forward,_DictionaryName ) && retriesLeft > 0) { retriesLeft--; }
 
         }
 
@@ -287,7 +287,7 @@ namespace Clue
 
             this.Deactivate += new EventHandler(cWordLookup_Deactivate);
             this.Load += new System.EventHandler(this.cWordLookup_Load);
-            this.KeyDown += new System.Windows.Forms.KeyEventHandler(Form1_KeyDown);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(fWordLookup_KeyDown);
             this.Leave += new System.EventHandler(this.cWordLookup_Leave);
             this.ResumeLayout(false);
 

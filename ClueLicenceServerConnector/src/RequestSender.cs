@@ -66,17 +66,17 @@ namespace ClueLicenceServerConnector
                     {
                         #region send
                         //Take a request, serialize it and send it to the server.
-                        byte[] responsee = null;
+                        byte[] requestBytes = null;
 
                         BinaryFormatter bin=new BinaryFormatter();
                         using(MemoryStream m=new MemoryStream()) 
                         {
                             bin.Serialize(m,re);
-                            responsee=m.ToArray();
+                            requestBytes=m.ToArray();
                             m.Close();
                         }
 
-                        s.Write(responsee, 0, responsee.Length);
+                        s.Write(requestBytes, 0, requestBytes.Length);
                         #endregion
 
                         #region receive

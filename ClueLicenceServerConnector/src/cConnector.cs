@@ -356,7 +356,7 @@ namespace ClueLicenceServerConnector {
 				+ Environment.NewLine + sError1
 			);
 			return crAnswear;
-		}//Send_Recev  
+		}//Post_Recev  
 		#endregion
 	} // Clase	
 }

@@ -94,13 +94,13 @@ namespace ClueLicenceServerConnector
                         if (g_tcp_scan)
                         {
                             #region tcp
-                            string kkey_ = new Translator.cNumericGuid().StringNumericGuid;
-                            ClueLicenceClasses.cRequest rTest_ = new ClueLicenceClasses.cRequest(kkey_, ClueLicenceClasses.cRequest.eTypeOfRequest.YouAreTheServer);
+                            string sGuid = new Translator.cNumericGuid().StringNumericGuid;
+                            ClueLicenceClasses.cRequest rTest_ = new ClueLicenceClasses.cRequest(sGuid, ClueLicenceClasses.cRequest.eTypeOfRequest.YouAreTheServer);
                             RequestSender cl = new RequestSender();
                             ClueLicenceClasses.cRequest rback = cl.Send_(rTest_, pc.Name, g_Port, 200);
                             
 
-                            if (rback != null && rback.Guid_.Equals(kkey_))
+                            if (rback != null && rback.Guid_.Equals(sGuid))
                             { succeed_ = true; }
                             #endregion
                         }
@@ -260,19 +260,18 @@ namespace ClueLicenceServerConnector
                             if (cStaticFN.bScanWaiting == cStaticFN.eScanWaiting.Stopped)
                             { break; }
 
-                            string comName = child.Name;
-                            IPAddress qq;
+                            IPAddress ip;
                             try
                             {
-                                qq = GetIPFromHostName(child.Name);
+                                ip = GetIPFromHostName(child.Name);
                             }
                             catch
                             { continue; }
 
-                            if (qq == null)
+                            if (ip == null)
                             { continue; }
 
-                            PCS[++Iterator_] = new HostInfo(child.Name, qq.ToString());
+                            PCS[++Iterator_] = new HostInfo(child.Name, ip.ToString());
                         }
 					}
 					finally

@@ -69,7 +69,7 @@ namespace ClueLicenceService
             return installer;
         }
 
-        private static void Runn_()
+        private static void RunAsService()
         {
             ServiceBase[] services = new ServiceBase[] { new cClueLicenceService() };
             ServiceBase.Run(services);
@@ -248,7 +248,7 @@ namespace ClueLicenceService
         /// </summary>
         private static void Decide(string[] s)
         {
-            bool Get_ = false;
+            bool bCommandHandled = false;
 
             try
             {
@@ -260,31 +260,31 @@ namespace ClueLicenceService
                     {
                         if (s[c].Equals("Install", StringComparison.OrdinalIgnoreCase))
                         {
-                            Get_ = true;
+                            bCommandHandled = true;
                             Decide_Install(ref ex);
                             break;
                         }
                         else if (s[c].Equals("Uninstall", StringComparison.OrdinalIgnoreCase))
                         {
-                            Get_ = true;
+                            bCommandHandled = true;
                             Decide_Uninstall(ref ex);
                             break;
                         }
                         else if (s[c].Equals("Update", StringComparison.OrdinalIgnoreCase))
                         {
-                            Get_ = true;
+                            bCommandHandled = true;
                             Decide_Update(ref ex);
                             break;
                         }
                         else if (s[c].Equals("StartFast", StringComparison.OrdinalIgnoreCase))
                         {
-                            Get_ = true;
+                            bCommandHandled = true;
                             Decide_Start(ref ex, true);
                             break;
                         }
                         else if (s[c].Equals("Start", StringComparison.OrdinalIgnoreCase))
                         {
-                            Get_ = true;
+                            bCommandHandled = true;
                             Decide_Start(ref ex, false);
                             break;
                         }
@@ -296,11 +296,11 @@ namespace ClueLicenceService
                     csMessageBoxx.Show("[137] " + ex.Message, "Clue", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
             }
-            catch { Get_ = false; }
+            catch { bCommandHandled = false; }
 
-            if (Get_ == false)
+            if (bCommandHandled == false)
             {
-                Runn_();
+                RunAsService();
             }
         }
     }

@@ -12,7 +12,7 @@ namespace ClueLicenceService
     internal partial class cClueLicenceService : ClueBaseService
     {
         private System.Timers.Timer TimerWaitForWindowsLoading;
-        private Thread MY = null;
+        private Thread ListenerThread = null;
         private string ssSource = "Clue Licence Service";
         private bool StartedByInstallation = false;
         
@@ -102,8 +102,8 @@ namespace ClueLicenceService
             {
                 // The listener runs on its own thread so OnStart can return to the service control
                 // manager.
-                MY = new Thread(StartTheProcess);
-                MY.Start();
+                ListenerThread = new Thread(StartTheProcess);
+                ListenerThread.Start();
             }
             catch (Exception Ex)
             {
@@ -154,7 +154,7 @@ namespace ClueLicenceService
             try
             {
                 if (TimerWaitForWindowsLoading != null) TimerWaitForWindowsLoading.Stop();
-                if (MY != null) MY.Abort();
+                if (ListenerThread != null) ListenerThread.Abort();
             }
             catch (Exception Ex) { Write_(Ex.Message); }
         }

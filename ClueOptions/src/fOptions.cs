@@ -15,7 +15,7 @@ namespace ClueOptions
 
         string KeyDowns = "";
         int StartingLanguage = -100;
-        DateTime StartKeyDowns;
+        DateTime LastKeyDownTime;
         bool UseDefault_;
         bool UseIE_;
         cProxy CurrentProxy;
@@ -327,8 +327,6 @@ namespace ClueOptions
                 int TabIndexToSeleect = -1;
                 try { TabIndexToSeleect = Convert.ToInt32(cs[2]); }
                 catch { TabIndexToSeleect = -1; }
-                try { if (!cs[1].Equals("C")) { } }
-                catch { }
 
 
 
@@ -368,7 +366,6 @@ namespace ClueOptions
                 bool Founded = false;
 
                 string s = m.Culture;
-                string s_ = System.Threading.Thread.CurrentThread.CurrentUICulture.Parent.DisplayName;
 
 
                 // Languages are compared by their LanguageToRL form, ignoring case. With no match,
@@ -432,8 +429,8 @@ namespace ClueOptions
                 this.Visible = false;
                 Close();
             }
-            catch (Exception zzzz)
-            { Translator.csMessageBoxx.Show(zzzz.Message, MessageBoxIcon.Error); }
+            catch (Exception ex)
+            { Translator.csMessageBoxx.Show(ex.Message, MessageBoxIcon.Error); }
 
         }
         private void bReset_Click(object sender, EventArgs e)
@@ -469,7 +466,7 @@ namespace ClueOptions
 
         Font GetFontFromCtrl()
         {
-            FontFamily fin = null;
+            FontFamily family = null;
             FontStyle NewFontStyle = FontStyle.Regular;
             // With no size selected, the null item converts to 0. Any size below 8 falls back to
             // the default font size.
@@ -484,10 +481,10 @@ namespace ClueOptions
             catch { NewFontStyle = FontStyle.Regular; }
 
             try
-            { fin = ((Info)(lbFonts.SelectedItem))._font.FontFamily; }
-            catch { fin = Translator.csOtherStuff.DefaultClueFont.FontFamily; }
+            { family = ((Info)(lbFonts.SelectedItem))._font.FontFamily; }
+            catch { family = Translator.csOtherStuff.DefaultClueFont.FontFamily; }
 
-            return new Font(fin, NewFontSize, NewFontStyle);
+            return new Font(family, NewFontSize, NewFontStyle);
         }
         void UpdateFontExample()
         {
@@ -514,21 +511,19 @@ namespace ClueOptions
             // proxy built from the controls.
             bool b = false;
             cProxy p = this.cProxyFromControl();
-            cProxy Ogig = p;
-            cProxy Ogig2 = p;
             b = TestThis(p, WithMsg);
-            if (!b && !Ogig.IsSetted)//if not setted and fail test
+            if (!b && !p.IsSetted)//if not setted and fail test
             {
-                Ogig.UseDefault = true;
-                b = TestThis(Ogig, WithMsg);
+                p.UseDefault = true;
+                b = TestThis(p, WithMsg);
                 if (b)
                 {
                     UseDefault_ = true;
                     Translator.csMessageBoxx.Show("Using the default Windows settings works correctly!");
                 }
                 else{
-                    Ogig2.UseIE = true;
-                    b = TestThis(Ogig2, WithMsg);
+                    p.UseIE = true;
+                    b = TestThis(p, WithMsg);
                     if (b)
                     {
                         UseIE_ = true;
@@ -680,9 +675,9 @@ namespace ClueOptions
             {
                 if (FontList != null && FontList.Length > 0)
                 {
-                    if ((DateTime.Now - StartKeyDowns).TotalSeconds >= 2)
+                    if ((DateTime.Now - LastKeyDownTime).TotalSeconds >= 2)
                     { KeyDowns = ""; }
-                    StartKeyDowns = DateTime.Now;
+                    LastKeyDownTime = DateTime.Now;
                     // Letter keys give their upper-case code, so the prefix is matched ignoring case.
                     char c = (char)e.KeyValue;
                     if (char.IsLetter(c))

@@ -284,17 +284,17 @@ namespace ClueTypeSelector
         #endregion
 
         #region GetFileSystemDictionaryPath
-        private string GetDictionaryPath(cClueTypeSelector.p WhichPath)
+        private string GetDictionaryPath(cClueTypeSelector.eDictionaryFolder WhichPath)
         {
             string FinalPath = string.Empty;
 
-            if (WhichPath == p.UserAppDataPath)
+            if (WhichPath == eDictionaryFolder.UserAppDataPath)
             {
                 // Uses the parent of the per-user application data folder, so the path does not
                 // depend on the version-specific subfolder.
                 FinalPath = Directory.GetParent(Application.UserAppDataPath).FullName + "\\Azienda\\";
             }
-            if (WhichPath == p.my)
+            if (WhichPath == eDictionaryFolder.my)
             {
                 FinalPath = csSpecialF.AppData;
             }
@@ -353,7 +353,7 @@ namespace ClueTypeSelector
         void DoCompleteProcessForMyComputerAndCheckForUpdateAndSaveIMACLIENT()
         {
             // AppTypeOfStart 0 skips the dictionary download and only checks for software updates.
-            if (this.MYClueStartParameter.AppTypeOfStart != 0) DoCompleteProcessForSingleWhichRepresent(p.UserAppDataPath);
+            if (this.MYClueStartParameter.AppTypeOfStart != 0) DoCompleteProcessForSingleWhichRepresent(eDictionaryFolder.UserAppDataPath);
 
             DoCompleteProcessForMyComputer(true, true);
         }
@@ -361,7 +361,7 @@ namespace ClueTypeSelector
         #region void DoCompleteProcessForMyComputerAndSaveIMACLIENT()
         void DoCompleteProcessForMyComputerAndSaveIMACLIENT()
         {
-            if (this.MYClueStartParameter.AppTypeOfStart != 0) DoCompleteProcessForSingleWhichRepresent(p.UserAppDataPath);
+            if (this.MYClueStartParameter.AppTypeOfStart != 0) DoCompleteProcessForSingleWhichRepresent(eDictionaryFolder.UserAppDataPath);
 
             DoCompleteProcessForMyComputer(true, false);
         }
@@ -425,19 +425,19 @@ namespace ClueTypeSelector
         #region void DoCompleteProcessForAppDataAndDontSaveIMACLIENT
         void DoCompleteProcessForAppDataAndDontSaveIMACLIENT(bool IsReadingDictionariesFromServer)
         {
-            DoCompleteProcessForSingleWhichRepresent(cClueTypeSelector.p.my, IsReadingDictionariesFromServer);
+            DoCompleteProcessForSingleWhichRepresent(cClueTypeSelector.eDictionaryFolder.my, IsReadingDictionariesFromServer);
         }
         #endregion
         #region void DoCompleteProcessForMyComputerAndSaveIMACLIENT()
         void DoCompleteProcessForMyComputerAndSaveIMACLIENT(bool IsReadingDictionariesFromServer)
         {
-            DoCompleteProcessForSingleWhichRepresent(cClueTypeSelector.p.UserAppDataPath, IsReadingDictionariesFromServer);
+            DoCompleteProcessForSingleWhichRepresent(cClueTypeSelector.eDictionaryFolder.UserAppDataPath, IsReadingDictionariesFromServer);
         }
         #endregion
         #region void DoCompleteProcessForSingleWhichRepresent
-        private void DoCompleteProcessForSingleWhichRepresent(cClueTypeSelector.p WhichRepresent, bool IsReadingDictionariesFromServer)
+        private void DoCompleteProcessForSingleWhichRepresent(cClueTypeSelector.eDictionaryFolder WhichRepresent, bool IsReadingDictionariesFromServer)
         {
-            if (WhichRepresent == p.UserAppDataPath)
+            if (WhichRepresent == eDictionaryFolder.UserAppDataPath)
             {
                 // Only the user AppData target is refreshed from the server copy first; the "my"
                 // path uses what is already on disk.
@@ -564,7 +564,7 @@ namespace ClueTypeSelector
         #endregion
 
         #region void DoCompleteProcessForSingleWhichRepresent
-        private void DoCompleteProcessForSingleWhichRepresent(cClueTypeSelector.p WhichRepresent)
+        private void DoCompleteProcessForSingleWhichRepresent(cClueTypeSelector.eDictionaryFolder WhichRepresent)
         {
             // Two passes: a normal download without buyed dictionaries, then a quiet one.
             DoCompleteProcessForAppData(WhichRepresent, false);
@@ -572,7 +572,7 @@ namespace ClueTypeSelector
         }
         #endregion
 
-        bool DoCompleteProcessForAppData(cClueTypeSelector.p WhichRepresent, bool IsBuyedDictionariesRead, bool WriteAsNoVerbose)
+        bool DoCompleteProcessForAppData(cClueTypeSelector.eDictionaryFolder WhichRepresent, bool IsBuyedDictionariesRead, bool WriteAsNoVerbose)
         {
 
             bool ret = false;
@@ -591,7 +591,7 @@ namespace ClueTypeSelector
         }
 
         #region bool DoCompleteProcessForAppData
-        bool DoCompleteProcessForAppData(cClueTypeSelector.p WhichRepresent, bool IsBuyedDictionariesRead)
+        bool DoCompleteProcessForAppData(cClueTypeSelector.eDictionaryFolder WhichRepresent, bool IsBuyedDictionariesRead)
         {
             bool ret = false;
             ret = this._Updater.DownloadVocabolaryForMyOrder(GetDictionaryPath(WhichRepresent), IsBuyedDictionariesRead);

@@ -71,7 +71,7 @@ namespace ClueUpdater
                 // Serialization tries ConfigProxyFile1 first and only writes ConfigProxyFile2 when
                 // the first write fails, because || short-circuits; the result is true if either
                 // write succeeds.
-                n = false || cIO.FileStream_Serialize_And_Close(csSpecialF.ConfigProxyFile1, p) || cIO.FileStream_Serialize_And_Close(csSpecialF.ConfigProxyFile2, p);
+                n = cIO.FileStream_Serialize_And_Close(csSpecialF.ConfigProxyFile1, p) || cIO.FileStream_Serialize_And_Close(csSpecialF.ConfigProxyFile2, p);
             }
             return n;
         }
@@ -153,7 +153,7 @@ namespace ClueUpdater
         private static IWebProxy WhatShouldBeDone()
         {
             string sText = string.Empty;
-            sText = sText + string.Empty + Environment.NewLine + "IMACLIENT" + " = " + (csOtherStuff.IMACLIENT).ToString() + Environment.NewLine;
+            sText = sText + Environment.NewLine + "IMACLIENT" + " = " + (csOtherStuff.IMACLIENT).ToString() + Environment.NewLine;
             sText = sText + "IMASERVER" + " = " + (csOtherStuff.IMASERVER).ToString() + Environment.NewLine;
             sText = sText + "IsThereAnyConfig() " + " = " + (IsThereAnyConfig()).ToString();
             csMessageBoxx.Show(true, "PROXY CHECK :" + sText);
@@ -233,7 +233,7 @@ namespace ClueUpdater
                         // Any failure, including a timeout, counts as unreachable and is passed
                         // out through ex; when internet is blocked the method returns false
                         // without trying.
-                        CLW.Url = CLW.Url = ClueLicenceWebReference.csLicenceService.WSAddress;
+                        CLW.Url = ClueLicenceWebReference.csLicenceService.WSAddress;
                         CLW.Timeout = csOtherStuff.TCPTimeoutMedium;
                         returnValue = CLW.WSIsAvaible();
                     }

@@ -769,7 +769,7 @@ namespace ClueUpdater
             {
                 this.HideAllNotification = true;
             }
-            csGlobalInterfaceLinker.Say(Translator.Translate.GetTrans(Thread.CurrentThread.CurrentUICulture.Parent.Name.ToString(), "Please wait, we are looking for vocabularies updates..."), Translator.csOtherStuff.AutomaticUpdates_Enabled);
+            csGlobalInterfaceLinker.Say(Translator.Translate.GetTrans(Thread.CurrentThread.CurrentUICulture.Parent.Name, "Please wait, we are looking for vocabularies updates..."), Translator.csOtherStuff.AutomaticUpdates_Enabled);
 
 
 
@@ -879,7 +879,7 @@ namespace ClueUpdater
                                             if (!MyLicensingInformation.Order.dictionary_type_abbreviation.Equals("WC7", StringComparison.OrdinalIgnoreCase))
                                             {
                                             
-                                                if (Translator.csMessageBoxx.Show("One of your language link dictionaries has just been updated.\n" + Translator.Translate.GetTrans(Thread.CurrentThread.CurrentUICulture.Parent.Name.ToString(), "In order to use the latest version you need to restart the application.\n\nClue can restart the application for you, this will only take a second.\n\nClue can do this now?"), "C.L.U.E.", MessageBoxButtons.YesNo, MessageBoxIcon.Question, true, string.Empty, false) == DialogResult.Yes)
+                                                if (Translator.csMessageBoxx.Show("One of your language link dictionaries has just been updated.\n" + Translator.Translate.GetTrans(Thread.CurrentThread.CurrentUICulture.Parent.Name, "In order to use the latest version you need to restart the application.\n\nClue can restart the application for you, this will only take a second.\n\nClue can do this now?"), "C.L.U.E.", MessageBoxButtons.YesNo, MessageBoxIcon.Question, true, string.Empty, false) == DialogResult.Yes)
                                                 {
                                                     if (Mode == cLicensingInformation.eMode.Server)
                                                     {
@@ -951,7 +951,7 @@ namespace ClueUpdater
                                 int _NeedToDownload_Counter = 0;
                                 bool _NeedToDownload_Next = false;
                                 bool _NeedToDownload_Error = false;
-                                cUseful.DownloadDict_Text = Translator.Translate.GetTrans(Thread.CurrentThread.CurrentUICulture.Parent.Name.ToString(), "Download Language Data u3a file list...");
+                                cUseful.DownloadDict_Text = Translator.Translate.GetTrans(Thread.CurrentThread.CurrentUICulture.Parent.Name, "Download Language Data u3a file list...");
 
                                 if (cUseful.DownloadDict_Visible == false)
                                 {
@@ -1206,27 +1206,27 @@ namespace ClueUpdater
             CheckSoftwareUpdates_Go(false, false);
         }
 
-        private void CheckSoftwareUpdates_Go(bool _Ask, bool _force)
+        private void CheckSoftwareUpdates_Go(bool _Force, bool _Threaded)
         {
-            if (this.CheckSoftwareUpdates(_Ask))
+            if (this.CheckSoftwareUpdates(_Force))
             {
-                DoubleCheckFoApplicationUpdate(_force);
+                DoubleCheckFoApplicationUpdate(_Threaded);
             }
             
            
         }
 
-        private bool CheckSoftwareUpdates(bool Ask)
+        private bool CheckSoftwareUpdates(bool Force)
         {
             bool _statusread = false;
             if (Translator.csOtherStuff.AutomaticUpdates_Enabled == true)
             {
-                _statusread = CheckSoftwareUpdates_(Ask);
+                _statusread = CheckSoftwareUpdates_(Force);
             }
             return _statusread;
         }
 
-        private bool CheckSoftwareUpdates_(bool Ask)
+        private bool CheckSoftwareUpdates_(bool Force)
         {
             bool _statusread = false;
 
@@ -1249,7 +1249,7 @@ namespace ClueUpdater
                         }
                     }
 
-                    if (Ask)
+                    if (Force)
                     {
                         _LookForNewVersion = true;
                     }
@@ -1280,7 +1280,7 @@ namespace ClueUpdater
                     {
                         this.HideAllNotification = true;
                     }
-                    csGlobalInterfaceLinker.Say(Translator.Translate.GetTrans(Thread.CurrentThread.CurrentUICulture.Parent.Name.ToString(), "Please wait, we are looking for software and vocabularies updates..."), Translator.csOtherStuff.AutomaticUpdates_Enabled);
+                    csGlobalInterfaceLinker.Say(Translator.Translate.GetTrans(Thread.CurrentThread.CurrentUICulture.Parent.Name, "Please wait, we are looking for software and vocabularies updates..."), Translator.csOtherStuff.AutomaticUpdates_Enabled);
 
 
                     if ((MyLicensingInformation.VersionResult != null) && (MyLicensingInformation.VersionResult.Result.Result == ClueUpdater.ClueWebReference.unform_answear.no_error))
@@ -1307,24 +1307,24 @@ namespace ClueUpdater
 
                                     try
                                     {
-                                        string _app_app_full_path = System.IO.Path.Combine(_FolderToCompareFiles, MyLicensingInformation.VersionResult.CheckNewVersionResults[i].ExeName);
+                                        string _ExeFullPath = System.IO.Path.Combine(_FolderToCompareFiles, MyLicensingInformation.VersionResult.CheckNewVersionResults[i].ExeName);
 
 
-                                        System.Diagnostics.FileVersionInfo _FileVersionInfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(_app_app_full_path);
+                                        System.Diagnostics.FileVersionInfo _FileVersionInfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(_ExeFullPath);
 
-                                        csVersion _OriginalVersion = new csVersion(MyLicensingInformation.VersionResult.CheckNewVersionResults[i].Version_);
+                                        csVersion _RemoteVersion = new csVersion(MyLicensingInformation.VersionResult.CheckNewVersionResults[i].Version_);
                                         csVersion _LocalVersion = new csVersion(_FileVersionInfo.ProductMajorPart, _FileVersionInfo.ProductMinorPart, _FileVersionInfo.ProductBuildPart, _FileVersionInfo.ProductPrivatePart);
                                         if (_true_show)
                                         {
-                                            csMessageBoxx.Show("REMOTE VERSION : " + _OriginalVersion.ToString() + "\nLOCAL VERSION : " + _LocalVersion.ToString(), "C.L.U.E.", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                                            csMessageBoxx.Show("REMOTE VERSION : " + _RemoteVersion.ToString() + "\nLOCAL VERSION : " + _LocalVersion.ToString(), "C.L.U.E.", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                                         }
 
-                                        cUseful.Writeline_("REMOTE VERSION : " + _OriginalVersion.ToString());
-                                        cUseful.Writeline_("LOCAL VERSION : " + _LocalVersion.ToString() + " with full path " + _app_app_full_path);
+                                        cUseful.Writeline_("REMOTE VERSION : " + _RemoteVersion.ToString());
+                                        cUseful.Writeline_("LOCAL VERSION : " + _LocalVersion.ToString() + " with full path " + _ExeFullPath);
 
                                         if(MyLicensingInformation.VersionResult.CheckNewVersionResults[i].TypeOfProgram.Equals(_TypeOfStart_string, StringComparison.OrdinalIgnoreCase))
                                         {
-                                            if (_OriginalVersion.CompareTo(_LocalVersion) > 0)
+                                            if (_RemoteVersion.CompareTo(_LocalVersion) > 0)
                                             {
                                                 cUseful.Writeline_("try update?");
                                                 _ToUpdateCounter++;
@@ -1384,7 +1384,7 @@ namespace ClueUpdater
                         _ErrorMessage = "Application needs to be restarted";
                     }
                     
-                    if (Ask == false)
+                    if (Force == false)
                     {
                         _statusread = Translator.csMessageBoxx.Show("An update to the C.L.U.E. Application is available and has been downloaded.\n" + Translator.Translate.GetTrans("If you wish to restart the application now please click on 'Yes' else click on 'No'." + _ErrorMessage), "C.L.U.E.", MessageBoxButtons.YesNo, _ErrorMessage == string.Empty ? MessageBoxIcon.Information : MessageBoxIcon.Question, true, "SkipCancel", true).Equals(DialogResult.Yes);
                     }
@@ -1393,7 +1393,7 @@ namespace ClueUpdater
                 }
                 else
                 {
-                    csGlobalInterfaceLinker.Say(Translator.Translate.GetTrans(Thread.CurrentThread.CurrentUICulture.Parent.Name.ToString(), "Your Application is updated the lattest version."), Translator.csOtherStuff.AutomaticUpdates_Enabled);
+                    csGlobalInterfaceLinker.Say(Translator.Translate.GetTrans(Thread.CurrentThread.CurrentUICulture.Parent.Name, "Your Application is updated the lattest version."), Translator.csOtherStuff.AutomaticUpdates_Enabled);
                 }
             }
             return _statusread;
@@ -1444,14 +1444,14 @@ namespace ClueUpdater
 
         }
 
-        private void DoubleCheckFoApplicationUpdate(bool _force)
+        private void DoubleCheckFoApplicationUpdate(bool _Threaded)
         {
             if (Translator.csOtherStuff.AutomaticUpdates_Enabled == true)
             {
                 if (cUsefulWS.InternetAvaible(true))
                 {
              
-                        if (_force)
+                        if (_Threaded)
                         {
                             new Thread(new ThreadStart(DownloadApplicationUpdate)).Start();
                         }
@@ -1710,15 +1710,15 @@ namespace ClueUpdater
 
                     if (_fileToDownload.State_ == ClueLicenceWebReference.FileDownloadState.Success)
                     {
-                        bool _DownloadFileBW_Test = DownloadFileBW(ref _WebClient, TypeOfFile_, System.IO.Path.GetFileNameWithoutExtension(Source) + ".dsl0", Source + ".dsl0", _UseHTMLServices);
-                        bool _DownloadFileBW_Clue = DownloadFileBW(ref _WebClient, TypeOfFile_, System.IO.Path.GetFileNameWithoutExtension(Source) + ".env0", Source + ".env0", _UseHTMLServices);
-                        if (!_DownloadFileBW_Test)
+                        bool _GotDsl0 = DownloadFileBW(ref _WebClient, TypeOfFile_, System.IO.Path.GetFileNameWithoutExtension(Source) + ".dsl0", Source + ".dsl0", _UseHTMLServices);
+                        bool _GotEnv0 = DownloadFileBW(ref _WebClient, TypeOfFile_, System.IO.Path.GetFileNameWithoutExtension(Source) + ".env0", Source + ".env0", _UseHTMLServices);
+                        if (!_GotDsl0)
                         {
                             cUseful.Writeline_("DownloadFileBW : Failed to get .dsl0 file");
                             _DownloadFileBW = false;
                         }
 
-                        if (!_DownloadFileBW_Clue)
+                        if (!_GotEnv0)
                         {
                             cUseful.Writeline_("DownloadFileBW : Failed to get .env0 file");
                             _DownloadFileBW = false;
@@ -1838,8 +1838,7 @@ namespace ClueUpdater
 
 
 
-            bool _MyDownloadFile = MyDownloadFile(ref _WebClient, TypeOfFile_, File, Source, _UseHTMLServices);
-            return _MyDownloadFile;
+            return MyDownloadFile(ref _WebClient, TypeOfFile_, File, Source, _UseHTMLServices);
            
         }
 
@@ -1878,19 +1877,19 @@ namespace ClueUpdater
             {
                 try
                 {
-                    string _dwaad = string.Empty;
+                    string _ServerFolder = string.Empty;
                     if (TypeOfFile_ == ClueWebReference.TypeOfFile.Dictionary)
                     {
-                        _dwaad = "dictionaries/";
+                        _ServerFolder = "dictionaries/";
                     }
                     else
                     {
-                        _dwaad = "updater/";
+                        _ServerFolder = "updater/";
                     }
 
                     if (!csOtherStuff.BlockInternet)
                     {
-                        _WebClient.DownloadFile("https://www.clue.it/" + _dwaad + File, Source);
+                        _WebClient.DownloadFile("https://www.clue.it/" + _ServerFolder + File, Source);
                     }
                     if (Decompressfiles)
                     {
@@ -2005,8 +2004,7 @@ namespace ClueUpdater
   
         public string ApplicationUpdateFolder()
         {
-            string _ss = Directory.GetParent(System.Windows.Forms.Application.UserAppDataPath).FullName + "\\ApplicationUpdate";
-            return _ss;
+            return Directory.GetParent(System.Windows.Forms.Application.UserAppDataPath).FullName + "\\ApplicationUpdate";
         }
 
 
@@ -2111,18 +2109,18 @@ namespace ClueUpdater
 
        
 
-        private string[] ClueToBeDictPublisher_k_ = null;
+        private string[] DictsPublishedByClue = null;
 
         private bool NameIsOk(string fullFilename, ref string fullFilename_desired_name)
         {
             bool _NameIsOk = true;
             string _Name = System.IO.Path.GetFileNameWithoutExtension(fullFilename);
 
-            if (ClueToBeDictPublisher_k_ == null)
+            if (DictsPublishedByClue == null)
             {
                 try
                 {
-                    ClueToBeDictPublisher_k_ = ClueUpdater.cUsefulWS.cLicenceServiceWrapper_.ls.CreateThisDictIsPublishedByClue_New();
+                    DictsPublishedByClue = ClueUpdater.cUsefulWS.cLicenceServiceWrapper_.ls.CreateThisDictIsPublishedByClue_New();
                 }
                 catch
                 {
@@ -2131,15 +2129,15 @@ namespace ClueUpdater
 
             }
 
-            if (ClueToBeDictPublisher_k_ != null)
+            if (DictsPublishedByClue != null)
             {
-                if (ClueToBeDictPublisher_k_.Length > 0)
+                if (DictsPublishedByClue.Length > 0)
                 {
                     _NameIsOk = false;
 
-                    for (int i = 0; i < ClueToBeDictPublisher_k_.Length; i++)
+                    for (int i = 0; i < DictsPublishedByClue.Length; i++)
                     {
-                        if (ClueToBeDictPublisher_k_[i].Equals(_Name, StringComparison.OrdinalIgnoreCase))
+                        if (DictsPublishedByClue[i].Equals(_Name, StringComparison.OrdinalIgnoreCase))
                         {
                             _NameIsOk = true;
                             break;
@@ -2148,11 +2146,11 @@ namespace ClueUpdater
 
                     if (_NameIsOk == false)
                     {
-                        for (int i = 0; i < ClueToBeDictPublisher_k_.Length; i++)
+                        for (int i = 0; i < DictsPublishedByClue.Length; i++)
                         {
-                            if (ClueToBeDictPublisher_k_[i].IndexOf(_Name, StringComparison.OrdinalIgnoreCase) > -1)
+                            if (DictsPublishedByClue[i].IndexOf(_Name, StringComparison.OrdinalIgnoreCase) > -1)
                             {
-                                fullFilename_desired_name = ClueToBeDictPublisher_k_[i];
+                                fullFilename_desired_name = DictsPublishedByClue[i];
                                 break;
                             }
                         }

@@ -26,8 +26,8 @@ namespace ClueUpdater {
             this.Show();
             this.ShowInTaskbar = true;
             cUseful.DownloadDict_Visible = true;
-            var zz = new Translator.Win7Taskbar();
-            zz.SetProgressState(this.Handle, Translator.TBPF.INDETERMINATE); 
+            var taskbar = new Translator.Win7Taskbar();
+            taskbar.SetProgressState(this.Handle, Translator.TBPF.INDETERMINATE); 
             // This runs until other code clears DownloadDict_Visible. DoEvents keeps the window
             // responsive meanwhile.
             while (cUseful.DownloadDict_Visible) {
@@ -41,10 +41,10 @@ namespace ClueUpdater {
                     // progress.
                     if (!b_Win7ChangeState) {
                         b_Win7ChangeState = true;
-                        zz.SetProgressState(this.Handle, Translator.TBPF.NORMAL);
+                        taskbar.SetProgressState(this.Handle, Translator.TBPF.NORMAL);
                     }
 
-                    zz.SetProgressValue(this.Handle, (uint)pbTotal.Value, (uint)pbTotal.Maximum);
+                    taskbar.SetProgressValue(this.Handle, (uint)pbTotal.Value, (uint)pbTotal.Maximum);
                 }
 
                 if (this.ProgressTimeValue != cUseful.DownloadDict_ProgressActual)
@@ -59,7 +59,7 @@ namespace ClueUpdater {
                     this.ShowInTaskbar = true;
                 }
              }
-            zz.SetProgressState(this.Handle, Translator.TBPF.NOPROGRESS);
+            taskbar.SetProgressState(this.Handle, Translator.TBPF.NOPROGRESS);
         }
 
         private void CalcTime()

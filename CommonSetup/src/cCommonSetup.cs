@@ -60,8 +60,7 @@ namespace CommonSetup
         {
             get
             {
-                string pf = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles), "installationproduct");
-                return pf + ".bin";
+                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonProgramFiles), "installationproduct") + ".bin";
             }
         }
 
@@ -104,14 +103,10 @@ namespace CommonSetup
             switch (p)
             {
                 case InstallationProduct.Clue_and_Express:
-                    ret = new string[2];{
-                    ret[0] =  "Clue_and_Express.exe";
-                    ret[1] =  "Clue_and_Express_Setup.exe";}
+                    ret = new string[2] { "Clue_and_Express.exe", "Clue_and_Express_Setup.exe" };
                     break;
                 case InstallationProduct.Clue_and_Express_NetworkMode:
-                    ret = new string[2]; {
-                    ret[0] = "Clue_and_Express.exe";
-                    ret[1] = "Clue_and_Express_Setup.exe";}
+                    ret = new string[2] { "Clue_and_Express.exe", "Clue_and_Express_Setup.exe" };
                     break;
                 case InstallationProduct.Cloud:
                     ret = new string[1] { "Clue_Cloud.exe" };

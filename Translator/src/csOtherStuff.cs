@@ -136,7 +136,7 @@ namespace Translator
         {
             try
             {
-                cIO.StreamWriter_Write_And_Close(File_, true, DateTime.Now.ToString() + csSpecialF.ss2 + s + Environment.NewLine, true);
+                cIO.StreamWriter_Write_And_Close(File_, true, DateTime.Now.ToString() + csSpecialF.LogSeparator + s + Environment.NewLine, true);
             }
             catch { }
         }

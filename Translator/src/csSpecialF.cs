@@ -45,7 +45,7 @@ namespace Translator
         /// <summary>Configuration folder of the licence service, deleted at each of its starts.</summary>
         public static string System32Configs { get { return Path.Combine(CommonAppData, "Configs"); } }
         /// <summary>Separator between the time and the text of a log entry.</summary>
-        public static string ss2 { get { return " - "; } }
+        public static string LogSeparator { get { return " - "; } }
 
         public static string Clue_Error_Documents_txt { get { return Path.Combine(Folder(Environment.SpecialFolder.MyDocuments), "Clue_Error.txt"); } }
         public static string Clue_Error_Desktop_txt { get { return Path.Combine(Folder(Environment.SpecialFolder.Desktop), "Clue_Error.txt"); } }

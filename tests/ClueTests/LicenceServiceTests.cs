@@ -53,7 +53,7 @@ public class LicenceServiceTests
     static void Stop(ServiceBase svc)
     {
         Call(svc.GetType(), svc, "OnStop");
-        Field<Thread>(svc, "MY").Join(5000);
+        Field<Thread>(svc, "ListenerThread").Join(5000);
     }
 
     // Runs a verb of the program as its command line would, answering every message box it shows;
@@ -89,14 +89,14 @@ public class LicenceServiceTests
         try
         {
             ServiceBase svc = StartService();
-            Assert.True(Field<Thread>(svc, "MY").IsAlive);
+            Assert.True(Field<Thread>(svc, "ListenerThread").IsAlive);
             Assert.True(Accepts());
             Stop(svc);
 
             ServiceBase late = NewService();
             Call(typeof(ServiceBase), late, "OnStart", new object[] { new string[0] });
             System.Timers.Timer wait = Field<System.Timers.Timer>(late, "TimerWaitForWindowsLoading");
-            Assert.Null(Field<Thread>(late, "MY"));
+            Assert.Null(Field<Thread>(late, "ListenerThread"));
             Assert.True(wait.Enabled);
             Assert.Equal(60000, wait.Interval);
             wait.Stop();
@@ -168,7 +168,7 @@ public class LicenceServiceTests
         ServiceBase svc = StartService();
         Assert.True(Accepts());
         Stop(svc);
-        Assert.False(Field<Thread>(svc, "MY").IsAlive);
+        Assert.False(Field<Thread>(svc, "ListenerThread").IsAlive);
         Assert.False(Accepts());
     }
 

@@ -5,7 +5,7 @@ namespace ClueTypeSelector
         /// <summary>
         /// Which dictionary folder: my = csSpecialF.AppData, UserAppDataPath = the per-user one.
         /// </summary>
-        public enum p
+        public enum eDictionaryFolder
         {
             my,
             UserAppDataPath
